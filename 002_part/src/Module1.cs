@@ -134,7 +134,7 @@ internal partial class Module1 {
     public extern static unsafe void delete(void* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void zw(void* p0);
 
@@ -159,7 +159,7 @@ internal partial class Module1 {
     public extern static unsafe eastl.u* aaa(eastl.u* p0, eastl.u* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("kernel32.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void Sleep(uint p0);
 
@@ -172,12 +172,12 @@ internal partial class Module1 {
     public extern static unsafe eastl.v* aab(eastl.v* p0, eastl.v* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("kernel32.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int FindClose(void* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("kernel32.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void* FindFirstFileW(ushort* p0, _WIN32_FIND_DATAW* p1);
 
@@ -305,7 +305,7 @@ internal partial class Module1 {
     public extern static unsafe bool abc(ushort* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("oleaut32.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe ushort* SysAllocString(ushort* p0);
 
@@ -368,7 +368,7 @@ internal partial class Module1 {
     public extern static unsafe void ConvertUInt64ToString(ulong p0, ushort* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("kernel32.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static uint GetLastError();
 
@@ -417,7 +417,7 @@ internal partial class Module1 {
     public extern static unsafe void* _getFiberPtrId();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void _amsg_exit(int p0);
 
@@ -426,57 +426,57 @@ internal partial class Module1 {
     public extern static void __security_init_cookie();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void abt(string p0, Exception p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void abt(string p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]    
     public extern static void abu();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void abv(Exception p0, Exception p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void abw(EventHandler p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void _cexit();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static void terminate();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void* _encode_pointer(void* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void* _decode_pointer(void* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-    [System.Runtime.InteropServices.DllImport("", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
+    [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     public extern static unsafe void* _encoded_null();
 
@@ -648,7 +648,7 @@ internal partial class Module1 {
 
                 // The output path is copied into the thread data at +28 before RunThread starts,
                 // so the worker sees it from the first step.
-                aaa((eastl.u*)(((nint)*(int*)(((nint)c) + 12)) + 28), _strOutputPath);
+                aaa((eastl.u*)(((nint)(*(int*)(((nint)c) + 12))) + 28), _strOutputPath);
 
                 SBTools.WRESULT result = new SBTools.SB7zArchiveReaderManagedImpl.EventHelper(c).RunThread((SBTools.SB7zReaderThread*)*(int*)(((nint)c) + 16));
 
@@ -1657,6 +1657,6 @@ internal partial class Module1 {
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
     internal unsafe static delegate*<void*> yy(delegate*<void*> methodToken) {
-        return (delegate*<void*>)(((nint)yx().ResolveMethodHandle((int)methodToken).GetFunctionPointer())).ToPointer();
+        return (delegate*<void*>)(((System.IntPtr)yx().ResolveMethodHandle((int)methodToken).GetFunctionPointer())).ToPointer();
     }
 }
