@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using eSBInput = GSControlsConfig.eSBInput;
-using eButton = GSControlsConfig.eButton;
-using eAnalogControl = GSControlsConfig.eAnalogControl;
+using eSBInput = BravaFen.ConfigData.GSControlsConfig.eSBInput;
+using eButton = BravaFen.ConfigData.GSControlsConfig.eButton;
+using eAnalogControl = BravaFen.ConfigData.GSControlsConfig.eAnalogControl;
 namespace BravaFen.ConfigData
 {
     /**

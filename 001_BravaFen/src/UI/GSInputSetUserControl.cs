@@ -637,7 +637,7 @@ namespace BravaFen.UI
             }
             
             // Tab is skipped so that focus can move between boxes without changing a binding.
-            if (e.KeyData == Keys.Tab)
+            if (e.KeyData == System.Windows.Forms.Keys.Tab)
             {
                 // do nothing : let the user switch from one textbox to another
                 return;
