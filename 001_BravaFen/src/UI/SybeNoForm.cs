@@ -144,9 +144,9 @@ namespace BravaFen.UI
             {
                     string arguments = "";
                     string workingDirectory = Path.GetFullPath(GAME_DIRECTORY);  // The actual working directory containing the game and its resources
-                    // Only the file name is passed; with shell execute, the working directory
-                    // supplies the executable's location.
-                    LaunchGame(gameExecutable, workingDirectory, arguments);
+                    // The full path is passed: shell execute does not look a bare file name up
+                    // in the working directory on every platform (Mono does not).
+                    LaunchGame(Path.Combine(workingDirectory, gameExecutable), workingDirectory, arguments);
              }
 
             // Cleared before exit; FormClosing clears it again.
