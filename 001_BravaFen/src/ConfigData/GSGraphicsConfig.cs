@@ -499,7 +499,7 @@ namespace BravaFen.ConfigData
         {
             try
             {
-                var fileStream = new FileStream(_filename, FileMode.OpenOrCreate, FileAccess.Write);
+                var fileStream = new FileStream(_filename, FileMode.Create, FileAccess.Write);
                 var writer = new StreamWriter((Stream)fileStream);
                 writer.WriteLine(string.Format("selected_dx={0}", m_selectedDirectX.ToString().ToLower()));
                
@@ -520,7 +520,7 @@ namespace BravaFen.ConfigData
         {
             try
             {
-                var fileStream = new FileStream(_filename, FileMode.OpenOrCreate, FileAccess.Write);
+                var fileStream = new FileStream(_filename, FileMode.Create, FileAccess.Write);
                 var writer = new StreamWriter((Stream)fileStream);
 
 	            //Write the config

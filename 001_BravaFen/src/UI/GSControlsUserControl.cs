@@ -1156,6 +1156,7 @@ namespace BravaFen.UI
                     return;
                 }
                 m_config.Name = newName;
+                m_config.InputDevice = GetSelectedInputDevices();
                 // The flag is stored so SetCompatibleGameModeForLayout can restore MANUAL_ONE when
                 // this layout is chosen again.
                 m_config.SwirldDashOneButtonEnabled = (m_inputGameMode == BravaFen.ConfigData.GSControlsConfig.eInputGameMode.MANUAL_ONE ? true : false);
