@@ -8,13 +8,13 @@ namespace BravaFen.Tests
 {
     /// <summary>
     /// A temporary game folder laid out as the launcher expects: data_common (the shipped input
-    /// layouts) beside the launcher folder, which becomes the current directory, and a temporary
-    /// home whose documents folder holds the user folder.
+    /// layouts) beside the launcher folder, which becomes the current directory. Mono reads the
+    /// documents folder once at start, so the user folder is the real one: a user folder already
+    /// there is moved aside while the test runs and put back afterwards.
     /// </summary>
     public sealed class GameFolder : IDisposable
     {
         private readonly string m_previousDirectory = Environment.CurrentDirectory;
-        private readonly string m_previousHome = Environment.GetEnvironmentVariable("HOME");
 
         public GameFolder()
         {
@@ -23,16 +23,22 @@ namespace BravaFen.Tests
             Directory.CreateDirectory(Launcher);
             CopyDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data_common"), Path.Combine(Root, "data_common"));
 
-            string home = Path.Combine(Root, "home");
-            Directory.CreateDirectory(home);
-            Environment.SetEnvironmentVariable("HOME", home);
             Environment.CurrentDirectory = Launcher;
             UserFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), GSMainForm.DEFAULT_GAME_NAME);
+            if (Directory.Exists(UserFolder))
+            {
+                Directory.Move(UserFolder, SavedUserFolder);
+            }
         }
 
         public string Root { get; }
         public string Launcher { get; }
         public string UserFolder { get; }
+
+        private string SavedUserFolder
+        {
+            get { return UserFolder + ".saved-by-tests"; }
+        }
 
         public string UserFile(string _name)
         {
@@ -42,13 +48,20 @@ namespace BravaFen.Tests
         public void Dispose()
         {
             Environment.CurrentDirectory = m_previousDirectory;
-            Environment.SetEnvironmentVariable("HOME", m_previousHome);
             try
             {
                 Directory.Delete(Root, true);
+                if (Directory.Exists(UserFolder))
+                {
+                    Directory.Delete(UserFolder, true);
+                }
             }
             catch (IOException)
             {
+            }
+            if (Directory.Exists(SavedUserFolder))
+            {
+                Directory.Move(SavedUserFolder, UserFolder);
             }
         }
 

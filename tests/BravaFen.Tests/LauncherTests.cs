@@ -81,9 +81,9 @@ namespace BravaFen.Tests
                     return true;
                 };
 
-                using (ModalDriver driver = new ModalDriver(chooseDirectX11))
                 ModalDriver.RunOnOwnThread(() =>
                 {
+                    using (ModalDriver driver = new ModalDriver(chooseDirectX11))
                     using (SybeNoForm launcher = new SybeNoForm())
                     {
                         launcher.Show();
