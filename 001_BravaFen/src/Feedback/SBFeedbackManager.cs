@@ -104,8 +104,9 @@ namespace BravaFen.Feedback
                     }
 
                     // Create SMTP connection object. Credentials are associated
-                    // with the email address credentials
-                    SmtpClient msg = new SmtpClient("smtp.gmail.com");
+                    // with the email address credentials. The host may be set in the program's
+                    // settings (FeedbackSmtpHost).
+                    SmtpClient msg = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["FeedbackSmtpHost"] ?? "smtp.gmail.com");
                     // Port 587 with EnableSsl makes SmtpClient upgrade the plain connection
                     // through STARTTLS.
                     msg.Port = 587;
