@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BravaFen.ConfigData;
@@ -103,11 +104,14 @@ namespace BravaFen.Tests
             using (GameFolder folder = new GameFolder())
             {
                 bool shown = false;
+                string[] layouts = null;
                 Func<Form, bool> changeDirectX = form =>
                 {
                     GSMainForm settings = form as GSMainForm;
                     if (settings == null) return false;
                     shown = true;
+                    // The Controls tab lists the predefined layouts of data_common.
+                    layouts = ModalDriver.Field<ComboBox>(ModalDriver.Field<object>(settings, "m_controlsUserControl"), "comboBoxPredefinedLayouts").Items.Cast<string>().ToArray();
                     settings.GraphicsConfig.SelectedDirectX = GSGraphicsConfig.eDirectX.DX11;
                     settings.Close();
                     return true;
@@ -120,6 +124,7 @@ namespace BravaFen.Tests
                     ModalDriver.Call(launcher, "OnSettingsButton_Click", launcher, EventArgs.Empty);
 
                     Assert.True(shown);
+                    Assert.Equal(new[] { "Keyboard" }, layouts);
                     Assert.Equal(GSGraphicsConfig.eDirectX.DX11, ModalDriver.Field<GSGraphicsConfig.eDirectX>(launcher, "m_launchingDirectX"));
                 }
             }

@@ -7,7 +7,9 @@ namespace BravaFen.Tests
 {
     /// <summary>
     /// Answers the modal windows the program opens while a test runs: every 50 ms it offers each
-    /// open form to the handler, which returns true once it has dealt with it. Message boxes are
+    /// open modal form to the handler, which returns true once it has dealt with that showing. A
+    /// handler whose action opens a message box posts that action (BeginInvoke), so the message
+    /// box is answered by a later tick. Message boxes are
     /// answered in turn from the given answers (OK when none is left) and their texts kept.
     /// </summary>
     public sealed class ModalDriver : IDisposable
@@ -69,9 +71,20 @@ namespace BravaFen.Tests
             }
         }
 
+        /// <summary>
+        /// A field of _owner, declared by its type or by a base type.
+        /// </summary>
         public static T Field<T>(object _owner, string _name)
         {
-            return (T)_owner.GetType().GetField(_name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(_owner);
+            for (Type type = _owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(_name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return (T)field.GetValue(_owner);
+                }
+            }
+            throw new MissingFieldException(_owner.GetType().Name, _name);
         }
 
         public static object Call(object _owner, string _name, params object[] _arguments)
@@ -81,6 +94,8 @@ namespace BravaFen.Tests
 
         private void OnTick(object sender, EventArgs e)
         {
+            // A form shown again (a dialog reused by the program) is offered again.
+            m_handled.RemoveWhere(form => !form.Visible);
             foreach (Form form in new List<Form>(GetOpenForms()))
             {
                 if (!form.Visible || m_handled.Contains(form))
