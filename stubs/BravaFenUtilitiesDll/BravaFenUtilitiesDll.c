@@ -7,7 +7,8 @@
  * - Game pad: no DirectInput here. A pad is present only when the environment variable
  *   BRAVAFEN_PAD names a text file: its first line is "dinput" or "xbox360", each further line
  *   "button N" or "axis N VALUE" (VALUE in -32768..32767) is a physical button or axis held now.
- *   The file is read again at each UpdateInputsState and UpdateControllerStatus.
+ *   The file is read again at each UpdateInputsState and UpdateControllerStatus, and at each
+ *   GetCurrentPressedButton and GetCurrentPressedAxis, which the controller setup polls alone.
  * - Display adapter: a fixed list of video modes.
  * - SaveToDDS_NVTT writes an uncompressed 32-bit BGRA .dds.
  * - PackFile: the game's pack format is not known; the listed files go into one file made of a
@@ -96,8 +97,8 @@ static int s_mapsReady = 0;
 
 EXPORT int GetInputDefaultButtonIndex(int _button)
 {
-    /* The pad buttons A..DPAD_RIGHT in order; the mouse buttons have none. */
-    return (_button >= 0 && _button < 16) ? _button : -1;
+    /* The pad buttons A..BACK in order; the D-pad (a hat) and the mouse buttons have none. */
+    return (_button >= 0 && _button < 12) ? _button : -1;
 }
 
 EXPORT int GetInputDefaultAxisIndex(int _axis)
@@ -207,9 +208,11 @@ EXPORT int GetInGameAnalogsControlState(float *_values, int _maxCount)
     return 0;
 }
 
+/* The controller setup polls these two alone, so they read the pad again. */
 EXPORT int GetCurrentPressedButton(void)
 {
     int i;
+    ReadPadFile();
     for (i = 0; i < PAD_BUTTONS; ++i)
     {
         if (s_padButtons[i]) return i;
@@ -221,6 +224,7 @@ EXPORT int GetCurrentPressedButton(void)
 EXPORT int GetCurrentPressedAxis(short *_value)
 {
     int i, best = -1;
+    ReadPadFile();
     for (i = 0; i < PAD_AXES; ++i)
     {
         if (s_padAxes[i] != 0 && (best < 0 || abs(s_padAxes[i]) > abs(s_padAxes[best]))) best = i;
@@ -248,7 +252,8 @@ EXPORT int HasController(void) { return s_padKind != 0; }
 EXPORT int HasControllerXBox360(void) { return s_padKind == 2; }
 EXPORT void GetControllerName(void) { }
 EXPORT int IsTriggerAnAxis(void) { return 0; }
-EXPORT int IsDPadAPOV(void) { return 0; }
+/* A plain pad's D-pad is a point-of-view hat, not four buttons. */
+EXPORT int IsDPadAPOV(void) { return 1; }
 
 EXPORT int UpdateControllerStatus(void)
 {

@@ -147,6 +147,60 @@ namespace BravaFen.Tests
             }, typeName, DialogResult.OK, DialogResult.Cancel, DialogResult.Yes);
         }
 
+        [Fact]
+        public void ControllerSetupMapsAPushedAxisAndAPressedButtonAndTheNextSaveWritesThem()
+        {
+            string pad = Path.Combine(Path.GetTempPath(), "bravafen_pad_" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(pad, "dinput\n");
+            Environment.SetEnvironmentVariable("BRAVAFEN_PAD", pad);
+            Action<string> hold = state => File.WriteAllText(pad, "dinput\n" + state + "\n");
+            Func<Form, bool> setUp = form =>
+            {
+                GSControlGameControllerSetup setup = form as GSControlGameControllerSetup;
+                if (setup == null) return false;
+                // The pad is moved from another thread while the dialog waits for it.
+                new System.Threading.Thread(() =>
+                {
+                    hold("axis 5 -30000");
+                    System.Threading.Thread.Sleep(700);
+                    hold("");
+                    System.Threading.Thread.Sleep(700);
+                    setup.Invoke((Action)(() =>
+                    {
+                        System.Collections.IDictionary entries = ModalDriver.Field<System.Collections.IDictionary>(setup, "m_inputsDisplayEntries");
+                        ModalDriver.Call(setup, "On_Textbox_Click", ModalDriver.Field<TextBox>(entries[GSControlsConfig.eButton.BUTTON_A], "m_textbox"), EventArgs.Empty);
+                    }));
+                    hold("button 9");
+                    System.Threading.Thread.Sleep(700);
+                    hold("");
+                    System.Threading.Thread.Sleep(700);
+                    setup.BeginInvoke((Action)(() => ModalDriver.Field<Button>(setup, "buttonSaveAndClose").PerformClick()));
+                }).Start();
+                return true;
+            };
+
+            try
+            {
+                WithSettings((settings, driver, folder) =>
+                {
+                    object controls = ModalDriver.Field<object>(settings, "m_controlsUserControl");
+                    ModalDriver.Call(controls, "buttonConfigureGameController_Click", controls, EventArgs.Empty);
+
+                    Assert.Equal(DialogResult.OK, Save(settings));
+
+                    string mapping = File.ReadAllText(folder.UserFile("user_controller_mapping.xml"));
+                    Assert.Contains("<Button name=\"BUTTON_A\" button_index=\"9\" />", mapping);
+                    Assert.Contains("<Axis name=\"ANALOGCONTROL_LEFT_THUMB_X\" axis_index=\"5\" />", mapping);
+                }, setUp, DialogResult.Yes);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BRAVAFEN_PAD", null);
+                File.Delete(pad);
+                GSControlsConfig.UpdateControllerStatus();
+            }
+        }
+
         #endregion
 
         #region Graphics, audio and game options
