@@ -87,9 +87,20 @@ namespace BravaFen.Tests
             throw new MissingFieldException(_owner.GetType().Name, _name);
         }
 
+        /// <summary>
+        /// Calls a method of _owner, declared by its type or by a base type.
+        /// </summary>
         public static object Call(object _owner, string _name, params object[] _arguments)
         {
-            return _owner.GetType().GetMethod(_name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(_owner, _arguments);
+            for (Type type = _owner.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(_name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (method != null)
+                {
+                    return method.Invoke(_owner, _arguments);
+                }
+            }
+            throw new MissingMethodException(_owner.GetType().Name, _name);
         }
 
         private void OnTick(object sender, EventArgs e)

@@ -246,7 +246,7 @@ namespace BravaFen.ConfigData
         private static string GetWorkingDirectory()
         {
             string filepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), BravaFen.GSMainForm.DEFAULT_GAME_NAME);
-            return Path.Combine(filepath, "Portrait");
+            return Path.Combine(filepath, "portrait");
         }
         //
         //Internal members
