@@ -126,14 +126,17 @@ namespace BravaFen.Tests
                     picture.Save(source, System.Drawing.Imaging.ImageFormat.Png);
                 }
 
-                using (GSTextureToolUserControl tool = new GSTextureToolUserControl { ImageFilename = source, SelectedPictureArea = new Rectangle(100, 0, 100, 100) })
+                ModalDriver.RunOnOwnThread(() =>
                 {
-                    tool.Show();
-                    ModalDriver.Call(tool, "buttonOnOk", tool, EventArgs.Empty);
+                    using (GSTextureToolUserControl tool = new GSTextureToolUserControl { ImageFilename = source, SelectedPictureArea = new Rectangle(100, 0, 100, 100) })
+                    {
+                        tool.Show();
+                        ModalDriver.Call(tool, "buttonOnOk", tool, EventArgs.Empty);
 
-                    Assert.Equal(new Size(512, 512), tool.SelectedPicture.Size);
-                    Assert.Equal(Color.Blue.ToArgb(), tool.SelectedPicture.GetPixel(256, 256).ToArgb());
-                }
+                        Assert.Equal(new Size(512, 512), tool.SelectedPicture.Size);
+                        Assert.Equal(Color.Blue.ToArgb(), tool.SelectedPicture.GetPixel(256, 256).ToArgb());
+                    }
+                });
             }
         }
 

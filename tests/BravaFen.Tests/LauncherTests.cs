@@ -117,16 +117,19 @@ namespace BravaFen.Tests
                     return true;
                 };
 
-                using (ModalDriver driver = new ModalDriver(changeDirectX))
-                using (SybeNoForm launcher = new SybeNoForm())
+                ModalDriver.RunOnOwnThread(() =>
                 {
-                    launcher.Show();
-                    ModalDriver.Call(launcher, "OnSettingsButton_Click", launcher, EventArgs.Empty);
+                    using (ModalDriver driver = new ModalDriver(changeDirectX))
+                    using (SybeNoForm launcher = new SybeNoForm())
+                    {
+                        launcher.Show();
+                        ModalDriver.Call(launcher, "OnSettingsButton_Click", launcher, EventArgs.Empty);
 
-                    Assert.True(shown);
-                    Assert.Equal(new[] { "Keyboard" }, layouts);
-                    Assert.Equal(GSGraphicsConfig.eDirectX.DX11, ModalDriver.Field<GSGraphicsConfig.eDirectX>(launcher, "m_launchingDirectX"));
-                }
+                        Assert.True(shown);
+                        Assert.Equal(new[] { "Keyboard" }, layouts);
+                        Assert.Equal(GSGraphicsConfig.eDirectX.DX11, ModalDriver.Field<GSGraphicsConfig.eDirectX>(launcher, "m_launchingDirectX"));
+                    }
+                });
             }
         }
     }
