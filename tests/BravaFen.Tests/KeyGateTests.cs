@@ -109,6 +109,7 @@ namespace BravaFen.Tests
                 }, TextureTool(() => pictures[next++]));
 
                 Assert.False(File.Exists(Path.Combine(portrait, "Data.pak")));
+                Assert.DoesNotContain("PictureInfo", File.ReadAllText(Path.Combine(portrait, "portrait.xml")));
             }
         }
 

@@ -671,7 +671,7 @@ namespace BravaFen.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A layout with this name already exists..
+        ///   Looks up a localized string similar to A layout with this name already exists. Replace it?.
         /// </summary>
         internal static string Layout_Filename_Already_Exists {
             get {
@@ -689,7 +689,7 @@ namespace BravaFen.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This layout does not support the selected game mode..
+        ///   Looks up a localized string similar to This layout does not support the selected game mode. Customize it for this mode?.
         /// </summary>
         internal static string Layout_Not_Support_GameMode {
             get {

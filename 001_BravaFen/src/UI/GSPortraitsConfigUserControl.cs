@@ -119,6 +119,13 @@ namespace BravaFen.UI
                     { }
                 }
 
+                // The cleared picture infos are stored too, so the removal lasts in portrait.xml.
+                if (m_config != null)
+                {
+                    m_config.CutePictureInfo = m_cuteInfo;
+                    m_config.DarkPictureInfo = m_darkInfo;
+                }
+
                 return true;
             }
 
