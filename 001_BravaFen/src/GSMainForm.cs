@@ -203,7 +203,9 @@ namespace BravaFen
                 if (m_graphicsUserControl.Modified ||
                     m_audioUserControl.Modified ||
                     m_controlsUserControl.Modified ||
-                    m_portraitConfigUserControl.Modified)
+                    m_portraitConfigUserControl.Modified ||
+                    m_gameOptionsUserControl.Modified ||
+                    (m_costumesUserControl.Modified && !m_disableCostumes))
                 {
                     DialogResult result = MessageBox.Show(Properties.Resources.Save_Before_Close, DEFAULT_GAME_NAME, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                     if (result == DialogResult.Cancel)

@@ -93,6 +93,8 @@ namespace BravaFen.Tests
                 Assert.Equal(128 + 512 * 512 * 4, new FileInfo(Path.Combine(portrait, "dark.dds")).Length);
                 Assert.Equal(2, File.ReadAllLines(Path.Combine(portrait, "ToPack.txt")).Length);
                 Assert.True(File.Exists(Path.Combine(portrait, "Data.pak")));
+                // Each world's texture is packed under that world's name.
+                Assert.Equal(File.ReadAllBytes(Path.Combine(portrait, "cute.dds")), File.ReadAllBytes(Path.Combine(portrait, "textures", "Dungeon", "painting02_cute_kickstarter_c.dds")));
                 Assert.Contains("dark.jpg", File.ReadAllText(Path.Combine(portrait, "portrait.xml")));
 
                 // The next start shows both pictures again; removing both removes Data.pak.
@@ -136,6 +138,15 @@ namespace BravaFen.Tests
 
                         Assert.Equal(new Size(512, 512), tool.SelectedPicture.Size);
                         Assert.Equal(Color.Blue.ToArgb(), tool.SelectedPicture.GetPixel(256, 256).ToArgb());
+
+                        // Dragging the corner handle far out stops the square at the picture's edge.
+                        tool.SelectedPictureArea = new Rectangle(150, 0, 25, 25);
+                        Rectangle shown = ModalDriver.Field<GSPictureTransformHelper>(tool, "m_transformHelper").GetDrawingRectangleFromPictureRectangle(tool.SelectedPictureArea);
+                        ModalDriver.Call(tool, "pictureBox1_MouseDown", tool, new MouseEventArgs(MouseButtons.Left, 1, shown.Right, shown.Bottom, 0));
+                        ModalDriver.Call(tool, "pictureBox1_MouseMove", tool, new MouseEventArgs(MouseButtons.Left, 1, shown.Right, shown.Bottom, 0));
+                        ModalDriver.Call(tool, "pictureBox1_MouseMove", tool, new MouseEventArgs(MouseButtons.Left, 1, shown.Right + 500, shown.Bottom + 500, 0));
+                        ModalDriver.Call(tool, "pictureBox1_MouseUp", tool, new MouseEventArgs(MouseButtons.Left, 1, shown.Right + 500, shown.Bottom + 500, 0));
+                        Assert.Equal(new Rectangle(150, 0, 50, 50), tool.SelectedPictureArea);
                     }
                 });
             }

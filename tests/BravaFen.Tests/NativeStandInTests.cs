@@ -31,6 +31,11 @@ namespace BravaFen.Tests
                 Assert.True(left.Triggers[1] < 0);
                 Assert.True(read.Controls[GSControlsConfig.eGameControls.Right].Triggers[1] > 0);
                 Assert.Equal("Default", read.Name);
+
+                // The same key given to another control is taken from the first one.
+                read.SetControlValue(GSControlsConfig.eGameControls.Crouch, "q", 0);
+                read.EnsureIsUnique(GSControlsConfig.eGameControls.Crouch, 0);
+                Assert.Null(read.Controls[GSControlsConfig.eGameControls.Jump].Inputs[0]);
             }
         }
 

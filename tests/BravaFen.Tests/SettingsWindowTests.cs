@@ -71,6 +71,16 @@ namespace BravaFen.Tests
                 Assert.Equal("AUTO_TWO", Ini(folder, "inputconfig.ini", "InputMode"));
                 Assert.Equal(new[] { Properties.Resources.Settings_Saved_Successfull }, driver.Messages);
                 Assert.False(File.Exists(folder.UserFile("user_input.xml")));
+
+                // A user layout named like a shipped one is listed by its file name, and the next
+                // start selects that file.
+                File.Copy(Path.Combine(folder.Root, "data_common", "Configuration", "Input", "input_keyboard.xml"), folder.UserFile("input_mine.xml"));
+                File.WriteAllText(folder.UserFile("inputconfig.ini"), File.ReadAllText(folder.UserFile("inputconfig.ini")).Replace("input_keyboard.xml", "input_mine.xml"));
+                using (GSMainForm next = new GSMainForm())
+                {
+                    next.Show();
+                    Assert.Equal("input_mine", Control<ComboBox>(next, "m_controlsUserControl", "comboBoxPredefinedLayouts").SelectedItem);
+                }
             });
         }
 
@@ -259,9 +269,21 @@ namespace BravaFen.Tests
                 using (GSMainForm next = new GSMainForm())
                 {
                     next.Show();
-                    Assert.Equal("fr", ModalDriver.Field<GSGameOptionsSelectionDlg>(next, "m_gameOptionsUserControl").SelectedLanguage);
+                    GSGameOptionsSelectionDlg options = ModalDriver.Field<GSGameOptionsSelectionDlg>(next, "m_gameOptionsUserControl");
+                    Assert.Equal("fr", options.SelectedLanguage);
+
+                    // Closing after another choice asks to save it; No keeps the saved language.
+                    options.Controls.OfType<ComboBox>().Single().SelectedItem = "English";
+                    next.Close();
                 }
-            });
+                // The closed window's timers stop with it; a tick on its disposed controls throws.
+                for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                {
+                    Application.DoEvents();
+                }
+                Assert.Equal(new[] { Properties.Resources.Settings_Saved_Successfull, Properties.Resources.Save_Before_Close }, driver.Messages);
+                Assert.Equal("fr", Ini(folder, "locale.ini", "language"));
+            }, DialogResult.OK, DialogResult.No);
         }
 
         #endregion

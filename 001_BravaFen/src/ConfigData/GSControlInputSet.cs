@@ -87,7 +87,7 @@ namespace BravaFen.ConfigData
         {
             for (int index = 0; index < m_inputs.Count; ++index)
             {
-                if (m_inputs[index] == _input)
+                if (object.Equals(m_inputs[index], _input))
                     // Found it
                     return index;
             }

@@ -546,7 +546,7 @@ namespace BravaFen.ConfigData
                     {
                         eButton button = (eButton)input;
                         int iIndex = -1;
-                        int.TryParse(buttonIndex, out iIndex);
+                        if (!int.TryParse(buttonIndex, out iIndex)) iIndex = -1;
                         m_controllerButtonsMapping[button] = iIndex;
                     }
                 }
@@ -561,7 +561,7 @@ namespace BravaFen.ConfigData
                     {
                         eAnalogControl control = (eAnalogControl)input;
                         int iIndex = -1;
-                        int.TryParse(axisIndex, out iIndex);
+                        if (!int.TryParse(axisIndex, out iIndex)) iIndex = -1;
                         m_controllerAxisMapping[control] = iIndex;
                     }
                 }
@@ -1286,7 +1286,7 @@ namespace BravaFen.ConfigData
 
 		/// <summary>
 		/// A missing file is ignored, but a malformed one throws from Load. Only the first
-		/// Controller element under the document's first child is applied.
+		/// Controller element under the root element is applied.
 		/// </summary>
 		public void LoadControllerMapping(string _filename)
 		{
@@ -1296,7 +1296,7 @@ namespace BravaFen.ConfigData
 			document.XmlResolver = null;
 			document.Load(_filename);
 
-			XmlNode root = document.FirstChild;
+			XmlNode root = document.DocumentElement;
 			if(root == null) return;
 
 			for(XmlNode node = root.FirstChild; node != null; node = node.NextSibling)

@@ -62,7 +62,7 @@ namespace BravaFen.ConfigData
 
             try
             {
-                XmlNode base_node = xmlDoc.FirstChild;
+                XmlNode base_node = xmlDoc.DocumentElement;
 
                 XmlNode node = base_node.FirstChild;
                 while (node != null)

@@ -104,13 +104,13 @@ namespace BravaFen.Feedback
                     }
 
                     // Create SMTP connection object. Credentials are associated
-                    // with the email address credentials. The host may be set in the program's
-                    // settings (FeedbackSmtpHost).
+                    // with the email address credentials. The host and the password are read from
+                    // the program's settings (FeedbackSmtpHost, FeedbackSmtpPassword).
                     SmtpClient msg = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["FeedbackSmtpHost"] ?? "smtp.gmail.com");
                     // Port 587 with EnableSsl makes SmtpClient upgrade the plain connection
                     // through STARTTLS.
                     msg.Port = 587;
-                    msg.Credentials = new System.Net.NetworkCredential("feedback.sender@mail.example", "SMTP_PASSWORD");
+                    msg.Credentials = new System.Net.NetworkCredential("feedback.sender@mail.example", System.Configuration.ConfigurationManager.AppSettings["FeedbackSmtpPassword"]);
                     msg.EnableSsl = true;
 
                     // All work done at this point.

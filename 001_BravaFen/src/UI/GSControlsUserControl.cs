@@ -370,7 +370,7 @@ namespace BravaFen.UI
         /// <summary>
         /// The layout is matched by file name, ignoring case, and an empty name only clears the
         /// predefined radio. The device boxes are adjusted first so that the refilled combo box
-        /// lists the layout. The entry is then looked up by the layout's Name.
+        /// lists the layout. The entry is then looked up by the layout's combo key.
         /// </summary>
         internal void SelectLayout(string _layoutFilename)
         {
@@ -429,7 +429,7 @@ namespace BravaFen.UI
                     int index = 0;
                     foreach (string dateEntry in comboBoxPredefinedLayouts.Items)
                     {
-                        if (dateEntry == layout.Config.Name)
+                        if (m_controlLayouts[dateEntry] == layout)
                         {
                             comboBoxPredefinedLayouts.SelectedIndex = index;
                             // Checking this radio fires both radio handlers, which set the game
@@ -1038,6 +1038,11 @@ namespace BravaFen.UI
 
         private void buttonResetToLastSaved_Click(object sender, EventArgs e)
         {
+            // As with the reset to default, there is nothing to restore without a config.
+            if (m_config == null)
+            {
+                return;
+            }
             m_modified = true;
             // Unsaved custom edits are discarded, and the custom layout is rebuilt from the config
             // last given to the panel.
@@ -1051,6 +1056,7 @@ namespace BravaFen.UI
         {
             GSControlGameControllerSetup  gamecontrollerConfig = new GSControlGameControllerSetup();
             DialogResult res = gamecontrollerConfig.ShowDialog();
+            gamecontrollerConfig.Dispose();
             // Any result other than Cancel marks the panel modified.
             if (res != DialogResult.Cancel)
             {
@@ -1149,7 +1155,7 @@ namespace BravaFen.UI
 
                 // UpdateConfig refreshes validity. In predefined mode it does not copy the view
                 // values into m_config, so m_config is saved as it was last set.
-                if (HasValidSettings == false)
+                if (HasValidSettings == false || m_config == null)
                 {
                     string message = Properties.Resources.Layout_Cannot_BeSaved_InvalidSettings;
                     MessageBox.Show(message, GSMainForm.DEFAULT_GAME_NAME, MessageBoxButtons.OK);
@@ -1304,6 +1310,16 @@ namespace BravaFen.UI
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // The timers and tooltips are not in components, so they are stopped and released
+                // here.
+                m_timer.Dispose();
+                m_controllerStatusTimer.Dispose();
+                m_editToolTip.Dispose();
+                m_saveToolTip.Dispose();
+                m_removeToolTip.Dispose();
             }
             base.Dispose(disposing);
         }

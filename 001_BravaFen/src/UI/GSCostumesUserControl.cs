@@ -47,8 +47,11 @@ namespace BravaFen.UI
             {
                 m_config = value;
                 // Every assignment rebuilds the list and the selection, and null leaves them
-                // empty.
+                // empty. Selecting the configured costume is not a user change, so Modified keeps
+                // its value.
+                bool modified = m_modified;
                 UpdateControls();
+                m_modified = modified;
             }
         }
 
@@ -183,8 +186,8 @@ namespace BravaFen.UI
         /// </summary>
         void comboBoxCostumes_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // This also runs when UpdateControls sets the selection itself, so assigning Config
-            // marks the control modified whenever a costume gets selected.
+            // This also runs when UpdateControls sets the selection itself; the Config setter
+            // then puts Modified back.
             Modified = true;
 
             string currentCostume = GetSelectedCostume();

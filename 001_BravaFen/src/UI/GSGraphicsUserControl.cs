@@ -162,7 +162,7 @@ namespace BravaFen.UI
                 SBVideoMode newVideoMode = SBVideoMode.Parse(strResolution);
 
                 int bitsPerPixel = GetSelectedBitsPerPixelFormat();
-                if (bitsPerPixel != 1)
+                if (bitsPerPixel != -1)
                     newVideoMode.BitsPerPixel = bitsPerPixel;
 
                 int rate = GetSelectedRefreshRate();

@@ -650,6 +650,7 @@ namespace BravaFen.UI
                     // Reapplies the text stored by the last KeyDown, which can be empty when that
                     // key could not be converted.
                     textbox.Text = m_strLastInputyKeyText;
+                    UpdateValidSettingsStatus();
 
                     GSControlsUserControl parent = Parent as GSControlsUserControl;
                     if (parent != null && parent.DuplicatesAllowed == false)

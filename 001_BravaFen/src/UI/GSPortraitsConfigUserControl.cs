@@ -27,8 +27,8 @@ namespace BravaFen.UI
         [DllImport("BravaFenUtilitiesDll.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall, ExactSpelling = false)]
         public static extern Int32 PackFile(String _rootDirectory, String _sourceListFilePath, String _packedFilePath, String _localEndcoding);
 
-        private static readonly String DARK_PICTURE_FILENAME = "painting02_cute_kickstarter_c.dds";
-        private static readonly String CUTE_PICTURE_FILENAME = "painting02_dark_kickstarter_c.dds";
+        private static readonly String DARK_PICTURE_FILENAME = "painting02_dark_kickstarter_c.dds";
+        private static readonly String CUTE_PICTURE_FILENAME = "painting02_cute_kickstarter_c.dds";
 
 
 
@@ -194,7 +194,13 @@ namespace BravaFen.UI
                 }
             }
             catch (Exception)
-            { }
+            {
+                // A pack call that throws wrote no pak either, so it is reported the same way.
+                MessageBox.Show("An error occured while generating the portrait data",
+                                    GSMainForm.DEFAULT_GAME_NAME, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+
+                return false;
+            }
             
 
             if (m_config != null)
@@ -263,6 +269,9 @@ namespace BravaFen.UI
                     {
                         MessageBox.Show(_e.Message + "\n" + _e.StackTrace);
                         MessageBox.Show("Failed to convert the picture to a DDS file");
+                        selectedBitmap.UnlockBits(bitmapData);
+                        selectedBitmap.Dispose();
+                        texToolDialog.Dispose();
                         return;
                     }
 
@@ -298,6 +307,9 @@ namespace BravaFen.UI
                     _bitmap = null;
                 }
             }
+
+            // The chosen picture is not owned by the dialog, so it outlives this.
+            texToolDialog.Dispose();
         }
 
         /// <summary>
@@ -336,21 +348,15 @@ namespace BravaFen.UI
                 m_darkInfo.World = GSPortraitConfig.ePictureWorld.Dark;
             }
 
-            // Only a loaded bitmap is put on a button. A null result leaves the button's current
-            // image as it is.
+            // The bitmaps of the previous config are released, and a null result clears the
+            // button.
+            if (m_cuteBitmap != null) m_cuteBitmap.Dispose();
             m_cuteBitmap = GetBitmapFromPictureInfo(m_cuteInfo);
-            if (m_cuteBitmap != null)
-            {
-                buttonChangeCute.BackgroundImage = m_cuteBitmap;
-                buttonChangeCute.BackgroundImageLayout = ImageLayout.Stretch;
-            }
+            ApplyPictureOnButton(buttonChangeCute, m_cuteBitmap);
 
+            if (m_darkBitmap != null) m_darkBitmap.Dispose();
             m_darkBitmap = GetBitmapFromPictureInfo(m_darkInfo);
-            if (m_darkBitmap != null)
-            {
-                buttonChangeDark.BackgroundImage = m_darkBitmap;
-                buttonChangeDark.BackgroundImageLayout = ImageLayout.Stretch;
-            }
+            ApplyPictureOnButton(buttonChangeDark, m_darkBitmap);
         }
 
         /// <summary>

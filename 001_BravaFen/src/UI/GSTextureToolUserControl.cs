@@ -154,6 +154,7 @@ namespace BravaFen.UI
 
 			_graphics.DrawLine(p, position2, p1);
 			_graphics.DrawLine(p, position2, p2);
+			p.Dispose();
 		}
 
 		/// <summary>
@@ -364,8 +365,8 @@ namespace BravaFen.UI
 
 					// adjust the scale percent
 					Point currentPosition = m_selectedPictureArea.Location;
-					// currentPosition now holds the bottom-right corner, so the clamps below work
-					// on width and height.
+					// currentPosition now holds the bottom-right corner, which the clamps below keep
+					// inside the picture and at least the minimum size away from the top-left corner.
 					currentPosition.X += (int)averageDelta + m_selectedPictureArea.Width;
 					currentPosition.Y += (int)averageDelta + m_selectedPictureArea.Height;
 
@@ -375,16 +376,16 @@ namespace BravaFen.UI
 					float minimumSize = 5.0f / scale;
 
 					// bigger than the picture ?
-					if (currentPosition.X - m_selectedPictureArea.X > m_transformHelper.PictureSize.Width)
-						currentPosition.X = m_selectedPictureArea.X + m_transformHelper.PictureSize.Width;
+					if (currentPosition.X > m_transformHelper.PictureSize.Width)
+						currentPosition.X = m_transformHelper.PictureSize.Width;
 
 					// less than the minimum size
 					if (currentPosition.X - m_selectedPictureArea.X < minimumSize)
 						currentPosition.X = m_selectedPictureArea.X + (int)Math.Ceiling(minimumSize);
 
 					// bigger than the picture ?
-					if (currentPosition.Y - m_selectedPictureArea.Y > m_transformHelper.PictureSize.Height)
-						currentPosition.Y = m_selectedPictureArea.Y + m_transformHelper.PictureSize.Height;
+					if (currentPosition.Y > m_transformHelper.PictureSize.Height)
+						currentPosition.Y = m_transformHelper.PictureSize.Height;
 
 					// less than the minimum size
 					if (currentPosition.Y - m_selectedPictureArea.Y < minimumSize)
@@ -447,6 +448,8 @@ namespace BravaFen.UI
 		private void buttonClearPicture_Click(object sender, EventArgs e)
 		{
 			// After clearing, OK does nothing until a new picture is chosen.
+			if (m_bitmap != null)
+				m_bitmap.Dispose();
 			m_bitmap = null;
 
 			pictureBox1.Image = null;
