@@ -1,4 +1,4 @@
-// Stand-in: opaque declarations of the outside native types that 002_part/src/Module1.cs points
+// Stand-in: opaque declarations of the outside native types that SBTools/src/Module1.cs points
 // at (EASTL containers, 7-Zip classes and interfaces, Windows, COM and C runtime types, and the
 // C++/CLI start-up support). The real types live in native libraries that are not part of this
 // project. Module1.cs only keeps pointers to them, so each one is an empty struct (or an empty

@@ -14,19 +14,19 @@ namespace BravaFen.Tests
         private const string GAME_LOG = "gsgame.log";
 
         /// <summary>
-        /// Puts the game stand-ins that the build writes into 001_BravaFen into the test's game
+        /// Puts the game stand-ins that the build writes into BravaFen into the test's game
         /// folder.
         /// </summary>
         private static void InstallGameExecutables(GameFolder _folder)
         {
             DirectoryInfo directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(directory.FullName, "001_BravaFen", "GSGameExe.exe")))
+            while (!File.Exists(Path.Combine(directory.FullName, "BravaFen", "GSGameExe.exe")))
             {
                 directory = directory.Parent;
             }
             foreach (string exe in new[] { "GSGameExe.exe", "GSGameExe_DX9.exe" })
             {
-                File.Copy(Path.Combine(directory.FullName, "001_BravaFen", exe), Path.Combine(_folder.Root, exe));
+                File.Copy(Path.Combine(directory.FullName, "BravaFen", exe), Path.Combine(_folder.Root, exe));
             }
         }
 
