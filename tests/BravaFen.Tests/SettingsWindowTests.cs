@@ -11,7 +11,7 @@ using Xunit;
 namespace BravaFen.Tests
 {
     /// <summary>
-    /// The settings window's jobs, through GSMainForm as the launcher opens it.
+    /// What the settings window does, through GSMainForm as the launcher opens it.
     /// </summary>
     public class SettingsWindowTests
     {

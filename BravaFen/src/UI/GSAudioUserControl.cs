@@ -53,9 +53,8 @@ namespace BravaFen.UI
 		{
 			set
 			{
-				// Reference comparison through object, so any == overload on GSAudioConfig is
-				// bypassed; assigning the same instance again does not refresh the controls.
-				if ((object)m_config == (object)value)
+				// Assigning the same instance again does not refresh the controls.
+				if (m_config == value)
 					return;
 
 				m_config = value;

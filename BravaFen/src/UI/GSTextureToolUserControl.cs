@@ -340,8 +340,8 @@ namespace BravaFen.UI
 				// compute the position in the original picture
 				Point newPosition = e.Location;
 				PointF delta = new PointF(
-					(float)(newPosition.X - m_mouseLastPosition.X),
-					(float)(e.Location.Y - m_mouseLastPosition.Y));
+					newPosition.X - m_mouseLastPosition.X,
+					e.Location.Y - m_mouseLastPosition.Y);
 				eScalingAxis scalingAxis;
 				// Dividing by the helper's factor turns control pixels into picture pixels. With a
 				// factor of 0.5, a 10-pixel drag gives 20 picture pixels.
