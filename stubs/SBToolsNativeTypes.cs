@@ -57,7 +57,7 @@ internal struct CInFileStream { }
 internal struct COutFileStream { }
 internal struct IInArchive { }
 internal struct ISequentialOutStream { }
-internal struct x { }
+internal struct UString { }
 internal struct y { }
 internal struct bk { }
 internal struct cg { }
@@ -75,8 +75,8 @@ internal struct _GUID { }
 internal struct _WIN32_FIND_DATAW { }
 internal struct IEnumSTATPROPSTG { }
 internal struct tagPROPVARIANT { }
-internal struct dh { }
-internal struct dk { }
+internal struct GCRoot { }
+internal struct GCRootString { }
 
 internal enum __enative_startup_state { }
 

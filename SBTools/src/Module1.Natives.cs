@@ -14,11 +14,11 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static bool qe;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static uint qi;
+    internal static uint __exit_list_size;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal unsafe static delegate*<void>* qj;
+    internal unsafe static delegate*<void>* __onexitbegin_m;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal unsafe static delegate*<void>* qk;
+    internal unsafe static delegate*<void>* __onexitend_m;
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static uint __native_dllmain_reason;
     [System.Runtime.CompilerServices.FixedAddressValueType]
@@ -28,59 +28,59 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void qq(SBRefCounter* p0);
+    public extern static unsafe void SBRefCounter_Destruct(SBRefCounter* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void qs(SBRefCounter* p0);
+    public extern static unsafe void SBRefCounter_Release(SBRefCounter* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void qv(x* p0, int p1);
+    public extern static unsafe void UString_SetCapacity(UString* p0, int p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe int sz(IInArchive* p0, uint p1, uint p2, bool* p3);
+    public extern static unsafe int IsArchiveItemProp(IInArchive* p0, uint p1, uint p2, bool* p3);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void td(SBTools.SB7zReaderExtractDiskCallback* p0);
+    public extern static unsafe void SB7zReaderExtractDiskCallback_Destruct(SBTools.SB7zReaderExtractDiskCallback* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.SB7zReaderThreadData* uw(SBTools.SB7zReaderThreadData* p0);
+    public extern static unsafe SBTools.SB7zReaderThreadData* SB7zReaderThreadData_Construct(SBTools.SB7zReaderThreadData* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void ux(SBTools.SB7zReaderThreadData* p0);
+    public extern static unsafe void SB7zReaderThreadData_Destruct(SBTools.SB7zReaderThreadData* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.WRESULT uy(SBTools.SB7zReaderThreadData* p0, eastl.u* p1, SBTools.e7zFileStreamType p2);
+    public extern static unsafe SBTools.WRESULT SB7zReaderThreadData_Open(SBTools.SB7zReaderThreadData* p0, eastl.u* p1, SBTools.e7zFileStreamType p2);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.SB7zReaderThread* uz(SBTools.SB7zReaderThread* p0, SBTools.SB7zReaderThreadData* p1, SBTools.SB7zReaderThread.eTaskType p2);
+    public extern static unsafe SBTools.SB7zReaderThread* SB7zReaderThread_Construct(SBTools.SB7zReaderThread* p0, SBTools.SB7zReaderThreadData* p1, SBTools.SB7zReaderThread.eTaskType p2);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.SB7zWriterThreadData* vk(SBTools.SB7zWriterThreadData* p0);
+    public extern static unsafe SBTools.SB7zWriterThreadData* SB7zWriterThreadData_Construct(SBTools.SB7zWriterThreadData* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void vl(SBTools.SB7zWriterThreadData* p0);
+    public extern static unsafe void SB7zWriterThreadData_Destruct(SBTools.SB7zWriterThreadData* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.WRESULT vm(SBTools.SB7zWriterThreadData* p0, eastl.bp* p1, eastl.u* p2, SBTools.SBArchiveProgressCallback* p3, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p4);
+    public extern static unsafe SBTools.WRESULT SB7zWriterThreadData_Init(SBTools.SB7zWriterThreadData* p0, eastl.bp* p1, eastl.u* p2, SBTools.SBArchiveProgressCallback* p3, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p4);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.SB7zWriterThread* vn(SBTools.SB7zWriterThread* p0, SBTools.SB7zWriterThreadData* p1);
+    public extern static unsafe SBTools.SB7zWriterThread* SB7zWriterThread_Construct(SBTools.SB7zWriterThread* p0, SBTools.SB7zWriterThreadData* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void wb(SBTools.SB7zWriterUpdateCallback* p0);
+    public extern static unsafe void SB7zWriterUpdateCallback_Destruct(SBTools.SB7zWriterUpdateCallback* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]

@@ -87,7 +87,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe z* zm(eastl.aa* p0, uint p1);
+    public extern static unsafe SB7zReaderContentPtr* zm(eastl.aa* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -103,15 +103,15 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe int zp(int* p0);
+    public extern static unsafe int InterlockedIncrement(int* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static void zq();
+    public extern static void MemoryBarrier();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe uint zr(uint* p0, uint p1);
+    public extern static unsafe uint InterlockedExchange(uint* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -148,7 +148,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void zz(eastl.aa* p0, z* p1);
+    public extern static unsafe void zz(eastl.aa* p0, SB7zReaderContentPtr* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -191,15 +191,15 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe bq* aae(eastl.bp* p0);
+    public extern static unsafe SB7zArchiveContentEntryPtr* aae(eastl.bp* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe bq* acc(eastl.bp* p0);
+    public extern static unsafe SB7zArchiveContentEntryPtr* acc(eastl.bp* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe bq* aaf(eastl.bp* p0);
+    public extern static unsafe SB7zArchiveContentEntryPtr* aaf(eastl.bp* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -211,11 +211,11 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void aai(eastl.bp* p0, bq* p1);
+    public extern static unsafe void aai(eastl.bp* p0, SB7zArchiveContentEntryPtr* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void aaj(eastl.bp* p0, bq* p1, bq* p2, bq* p3);
+    public extern static unsafe void aaj(eastl.bp* p0, SB7zArchiveContentEntryPtr* p1, SB7zArchiveContentEntryPtr* p2, SB7zArchiveContentEntryPtr* p3);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -264,11 +264,11 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe int aau(NWindows.NCOM.CPropVariant* p0);
+    public extern static unsafe int CPropVariant_Clear(NWindows.NCOM.CPropVariant* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void aav(x* p0);
+    public extern static unsafe void aav(UString* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -282,7 +282,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public extern static unsafe bool aay(NWindows.NFile.NIO.COutFile* p0, ushort* p1, uint p2);
+    public extern static unsafe bool COutFile_Open(NWindows.NFile.NIO.COutFile* p0, ushort* p1, uint p2);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -328,7 +328,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe x* ConvertPropVariantToString(x* p0, tagPROPVARIANT* p1);
+    public extern static unsafe UString* ConvertPropVariantToString(UString* p0, tagPROPVARIANT* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -345,7 +345,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe bq* abi(eastl.bp* p0, uint p1);
+    public extern static unsafe SB7zArchiveContentEntryPtr* abi(eastl.bp* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -485,18 +485,18 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Copy-constructs c from s. c's three fields are zeroed first so that qv never sees leftover
-    /// memory.
+    /// Copy-constructs c from s. c's three fields are zeroed first so that UString_SetCapacity
+    /// never sees leftover memory.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal unsafe static x* qu(x* c, x* s) {
+    internal unsafe static UString* UString_Construct(UString* c, UString* s) {
         *(int*)(((nint)c)) = 0;
         *(int*)(((nint)c) + 4) = 0;
         *(int*)(((nint)c) + 8) = 0;
 
-        // The length stored at +4 of s is what goes to qv. The copy below also writes the
-        // terminator, so it assumes s ends with a zero unit.
-        qv(c, *(int*)(((nint)s) + 4));
+        // The length stored at +4 of s is what goes to UString_SetCapacity. The copy below also
+        // writes the terminator, so it assumes s ends with a zero unit.
+        UString_SetCapacity(c, *(int*)(((nint)s) + 4));
 
         ushort* p = (ushort*)*(int*)s;
         ushort* d = (ushort*)*(int*)c;
@@ -519,11 +519,11 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Releases the held object through qx. The storage of c itself is deleted only when bit 0 of v
-    /// is set; otherwise it is left to whoever owns it.
+    /// Releases the held object through SB7zReaderContentPtr_Reset. The storage of c itself is
+    /// deleted only when bit 0 of v is set; otherwise it is left to whoever owns it.
     /// </summary>
-    internal unsafe static void* qw(z* c, uint v) {
-        qx(c, null);
+    internal unsafe static void* SB7zReaderContentPtr_DeletingDestruct(SB7zReaderContentPtr* c, uint v) {
+        SB7zReaderContentPtr_Reset(c, null);
 
         if ((v & 1) != 0) {
             delete(c);
@@ -534,59 +534,60 @@ internal partial class Module1 {
 
     /// <summary>
     /// Replaces the object held in slot c with _pPtr. The incoming object's field at +4 is passed
-    /// to zp before the swap, and the old object goes to qs only after the swap.
+    /// to InterlockedIncrement before the swap, and the old object goes to SBRefCounter_Release
+    /// only after the swap.
     /// </summary>
-    internal unsafe static void qx(z* c, SBTools.SB7zReaderContent* _pPtr) {
+    internal unsafe static void SB7zReaderContentPtr_Reset(SB7zReaderContentPtr* c, SBTools.SB7zReaderContent* _pPtr) {
         if (_pPtr != null) {
-            zp((int*)(((nint)_pPtr) + 4));
+            InterlockedIncrement((int*)(((nint)_pPtr) + 4));
         }
 
-        zq();
+        MemoryBarrier();
 
-        // zr exchanges the slot's value and hands back what was there before. The zq calls on both
-        // sides keep this step fenced.
-        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)zr((uint*)c, (uint)_pPtr);
+        // InterlockedExchange exchanges the slot's value and hands back what was there before. The
+        // MemoryBarrier calls on both sides keep this step fenced.
+        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)InterlockedExchange((uint*)c, (uint)_pPtr);
 
-        zq();
+        MemoryBarrier();
 
         // The old object is released last. Assigning an object to its own slot therefore handles
         // the incoming side before the outgoing one.
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
     }
 
-    internal unsafe static void ra(SBTools.SB7zArchiveReader* c) {
-        qq((SBRefCounter*)c);
+    internal unsafe static void SB7zArchiveReader_Destruct(SBTools.SB7zArchiveReader* c) {
+        SBRefCounter_Destruct((SBRefCounter*)c);
     }
 
     /// <summary>
     /// Opens a new archive source. Any thread data at +12 is torn down first, and the field is
     /// zeroed before the new allocation, so a throw cannot leave it pointing at freed memory.
     /// </summary>
-    internal unsafe static SBTools.WRESULT rd(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.u* _strFilename, SBTools.e7zFileStreamType _fileType) {
+    internal unsafe static SBTools.WRESULT SB7zArchiveReaderManagedImpl_Open(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.u* _strFilename, SBTools.e7zFileStreamType _fileType) {
         SBTools.SB7zReaderThreadData* pReaderThreadInfo = (SBTools.SB7zReaderThreadData*)*(int*)(((nint)c) + 12);
         if (pReaderThreadInfo != null) {
-            ux(pReaderThreadInfo);
+            SB7zReaderThreadData_Destruct(pReaderThreadInfo);
             delete(pReaderThreadInfo);
         }
 
         *(int*)(((nint)c) + 12) = 0;
 
-        // Allocates 48 raw bytes. If uw throws while building the object, the raw block is deleted
-        // and the exception rethrown.
+        // Allocates 48 raw bytes. If SB7zReaderThreadData_Construct throws while building the
+        // object, the raw block is deleted and the exception rethrown.
         SBTools.SB7zReaderThreadData* pNewReaderThreadInfo = (SBTools.SB7zReaderThreadData*)@new(48);
         try {
-            pReaderThreadInfo = (pNewReaderThreadInfo != null) ? uw(pNewReaderThreadInfo) : null;
+            pReaderThreadInfo = (pNewReaderThreadInfo != null) ? SB7zReaderThreadData_Construct(pNewReaderThreadInfo) : null;
         } catch {
             delete(pNewReaderThreadInfo);
             throw;
         }
         *(int*)(((nint)c) + 12) = (int)pReaderThreadInfo;
 
-        // The thread data at +12 is kept even when uy fails. The ready flag at +8 is set to 1 only
-        // when wResult is 0.
-        SBTools.WRESULT wResult = uy(pReaderThreadInfo, _strFilename, _fileType);
+        // The thread data at +12 is kept even when SB7zReaderThreadData_Open fails. The ready flag
+        // at +8 is set to 1 only when wResult is 0.
+        SBTools.WRESULT wResult = SB7zReaderThreadData_Open(pReaderThreadInfo, _strFilename, _fileType);
 
         *(sbyte*)(((nint)c) + 8) = (sbyte)((wResult == 0) ? 1 : 0);
 
@@ -612,7 +613,7 @@ internal partial class Module1 {
                 SBTools.SB7zReaderThread* pThread;
                 try {
                     // Task type 0. ro passes 1 along with an output path.
-                    pThread = (pNewThread != null) ? uz(pNewThread, (SBTools.SB7zReaderThreadData*)*(int*)(((nint)c) + 12), (SBTools.SB7zReaderThread.eTaskType)0) : null;
+                    pThread = (pNewThread != null) ? SB7zReaderThread_Construct(pNewThread, (SBTools.SB7zReaderThreadData*)*(int*)(((nint)c) + 12), (SBTools.SB7zReaderThread.eTaskType)0) : null;
                 } catch {
                     delete(pNewThread);
                     throw;
@@ -638,7 +639,7 @@ internal partial class Module1 {
                 SBTools.SB7zReaderThread* pNewThread = (SBTools.SB7zReaderThread*)@new(16);
                 SBTools.SB7zReaderThread* pThread;
                 try {
-                    pThread = (pNewThread != null) ? uz(pNewThread, (SBTools.SB7zReaderThreadData*)*(int*)(((nint)c) + 12), (SBTools.SB7zReaderThread.eTaskType)1) : null;
+                    pThread = (pNewThread != null) ? SB7zReaderThread_Construct(pNewThread, (SBTools.SB7zReaderThreadData*)*(int*)(((nint)c) + 12), (SBTools.SB7zReaderThread.eTaskType)1) : null;
                 } catch {
                     delete(pNewThread);
                     throw;
@@ -659,13 +660,13 @@ internal partial class Module1 {
         return (SBTools.WRESULT)(-1073725439);
     }
 
-    internal unsafe static void rp(z* c) {
-        zq();
-        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)zr((uint*)c, 0);
-        zq();
+    internal unsafe static void SB7zReaderContentPtr_Destruct(SB7zReaderContentPtr* c) {
+        MemoryBarrier();
+        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)InterlockedExchange((uint*)c, 0);
+        MemoryBarrier();
 
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
     }
 
@@ -674,45 +675,45 @@ internal partial class Module1 {
     /// previous object.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal unsafe static z* rq(z* c, z* _other) {
+    internal unsafe static SB7zReaderContentPtr* SB7zReaderContentPtr_CopyConstruct(SB7zReaderContentPtr* c, SB7zReaderContentPtr* _other) {
         *(int*)c = 0;
 
         SBTools.SB7zReaderContent* p = (SBTools.SB7zReaderContent*)*(int*)_other;
         if (p != null) {
-            zp((int*)(((nint)p) + 4));
+            InterlockedIncrement((int*)(((nint)p) + 4));
         }
 
-        zq();
+        MemoryBarrier();
 
-        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)zr((uint*)c, (uint)p);
+        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)InterlockedExchange((uint*)c, (uint)p);
 
-        zq();
+        MemoryBarrier();
 
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
 
         return c;
     }
 
     /// <summary>
-    /// Assignment form of rq. The slot may already hold an object, which is released after the new
-    /// one is stored.
+    /// Assignment form of SB7zReaderContentPtr_CopyConstruct. The slot may already hold an object,
+    /// which is released after the new one is stored.
     /// </summary>
-    internal unsafe static z* rr(z* c, z* other) {
+    internal unsafe static SB7zReaderContentPtr* SB7zReaderContentPtr_Assign(SB7zReaderContentPtr* c, SB7zReaderContentPtr* other) {
         SBTools.SB7zReaderContent* p = (SBTools.SB7zReaderContent*)*(int*)other;
         if (p != null) {
-            zp((int*)(((nint)p) + 4));
+            InterlockedIncrement((int*)(((nint)p) + 4));
         }
 
-        zq();
+        MemoryBarrier();
 
-        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)zr((uint*)c, (uint)p);
+        SBTools.SB7zReaderContent* prev = (SBTools.SB7zReaderContent*)InterlockedExchange((uint*)c, (uint)p);
 
-        zq();
+        MemoryBarrier();
 
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
 
         return c;
@@ -723,7 +724,7 @@ internal partial class Module1 {
     /// otherwise false. Example: an attribute of 0x30 gives 1, so true.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool rw(SBTools.SB7zArchiveContentEntry* c) {
+    internal unsafe static bool SB7zArchiveContentEntry_IsDirectory(SBTools.SB7zArchiveContentEntry* c) {
         if (((sbyte*)c)[40] != 0) {
             return (byte)((*(uint*)(((nint)c) + 80) >> 4) & 1) != 0;
         }
@@ -733,7 +734,7 @@ internal partial class Module1 {
     /// <summary>
     /// Appends the given entries after the current ones at +4.
     /// </summary>
-    internal unsafe static void sa(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.bp* _aspEntries) {
+    internal unsafe static void SB7zArchiveWriterManagedImpl_AddEntries(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.bp* _aspEntries) {
         SBTools.SB7zArchiveWriterManagedImpl* p = (SBTools.SB7zArchiveWriterManagedImpl*)(((nint)c) + 4);
 
         // aah gets the sum of both aag values plus 128. Example: 10 existing and 5 incoming
@@ -747,26 +748,26 @@ internal partial class Module1 {
     /// Builds the archive synchronously. The writer data at +20 and the thread at +24 both end at
     /// zero on every return path shown below.
     /// </summary>
-    internal unsafe static SBTools.WRESULT sb(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.u* _strFilename, SBTools.SBArchiveProgressCallback* _pCallback, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _bOverwrite) {
+    internal unsafe static SBTools.WRESULT SB7zArchiveWriterManagedImpl_SaveArchive(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.u* _strFilename, SBTools.SBArchiveProgressCallback* _pCallback, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _bOverwrite) {
         SBTools.SB7zWriterThreadData* pWriterThreadInfo;
 
         SBTools.SB7zWriterThreadData* pNewWriterThreadInfo = (SBTools.SB7zWriterThreadData*)@new(24);
         try {
-            pWriterThreadInfo = (pNewWriterThreadInfo != null) ? vk(pNewWriterThreadInfo) : null;
+            pWriterThreadInfo = (pNewWriterThreadInfo != null) ? SB7zWriterThreadData_Construct(pNewWriterThreadInfo) : null;
         } catch {
             delete(pNewWriterThreadInfo);
             throw;
         }
         *(int*)(((nint)c) + 20) = (int)pWriterThreadInfo;
 
-        // vm gets the entry vector at +4. A non-zero result means the writer data is torn down at
-        // once and no thread is created.
-        SBTools.WRESULT p = vm(pWriterThreadInfo, (eastl.bp*)(((nint)c) + 4), _strFilename, _pCallback, _bOverwrite);
+        // SB7zWriterThreadData_Init gets the entry vector at +4. A non-zero result means the writer
+        // data is torn down at once and no thread is created.
+        SBTools.WRESULT p = SB7zWriterThreadData_Init(pWriterThreadInfo, (eastl.bp*)(((nint)c) + 4), _strFilename, _pCallback, _bOverwrite);
 
         if (p != 0) {
             pWriterThreadInfo = (SBTools.SB7zWriterThreadData*)*(int*)(((nint)c) + 20);
             if (pWriterThreadInfo != null) {
-                vl(pWriterThreadInfo);
+                SB7zWriterThreadData_Destruct(pWriterThreadInfo);
                 delete(pWriterThreadInfo);
             }
             *(int*)(((nint)c) + 20) = 0;
@@ -774,11 +775,12 @@ internal partial class Module1 {
             return p;
         }
 
-        // Allocates 12 raw bytes; if vn throws, the block is deleted and the exception rethrown.
+        // Allocates 12 raw bytes; if SB7zWriterThread_Construct throws, the block is deleted and
+        // the exception rethrown.
         SBTools.SB7zWriterThread* pNewThread = (SBTools.SB7zWriterThread*)@new(12);
         SBTools.SB7zWriterThread* pThread;
         try {
-            pThread = (pNewThread != null) ? vn(pNewThread, (SBTools.SB7zWriterThreadData*)*(int*)(((nint)c) + 20)) : null;
+            pThread = (pNewThread != null) ? SB7zWriterThread_Construct(pNewThread, (SBTools.SB7zWriterThreadData*)*(int*)(((nint)c) + 20)) : null;
         } catch {
             delete(pNewThread);
             throw;
@@ -796,7 +798,7 @@ internal partial class Module1 {
         // uses whatever the slot holds now.
         pWriterThreadInfo = (SBTools.SB7zWriterThreadData*)*(int*)(((nint)c) + 20);
         if (pWriterThreadInfo != null) {
-            vl(pWriterThreadInfo);
+            SB7zWriterThreadData_Destruct(pWriterThreadInfo);
             delete(pWriterThreadInfo);
         }
 
@@ -806,39 +808,40 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Empties the slot. The previous object, if any, goes to qs after the exchange.
+    /// Empties the slot. The previous object, if any, goes to SBRefCounter_Release after the
+    /// exchange.
     /// </summary>
-    internal unsafe static void se(bq* c) {
-        zq();
+    internal unsafe static void SB7zArchiveContentEntryPtr_Destruct(SB7zArchiveContentEntryPtr* c) {
+        MemoryBarrier();
 
-        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)zr((uint*)c, 0);
+        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)InterlockedExchange((uint*)c, 0);
 
-        zq();
+        MemoryBarrier();
 
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
     }
 
     /// <summary>
-    /// Same ordering as rq, for a content-entry slot.
+    /// Same ordering as SB7zReaderContentPtr_CopyConstruct, for a content-entry slot.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal unsafe static bq* sf(bq* c, bq* _other) {
+    internal unsafe static SB7zArchiveContentEntryPtr* SB7zArchiveContentEntryPtr_CopyConstruct(SB7zArchiveContentEntryPtr* c, SB7zArchiveContentEntryPtr* _other) {
         *(int*)c = 0;
         SBTools.SB7zArchiveContentEntry* p = (SBTools.SB7zArchiveContentEntry*)*(int*)_other;
         if (p != null) {
-            zp((int*)(((nint)p) + 4));
+            InterlockedIncrement((int*)(((nint)p) + 4));
         }
 
-        zq();
+        MemoryBarrier();
         
-        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)zr((uint*)c, (uint)p);
+        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)InterlockedExchange((uint*)c, (uint)p);
 
-        zq();
+        MemoryBarrier();
 
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
 
         return c;
@@ -848,15 +851,15 @@ internal partial class Module1 {
     /// Clears the slot and releases what it held. c's own storage is deleted only when bit 0 of v
     /// is set.
     /// </summary>
-    internal unsafe static void* sg(bq* c, uint v) {
-        zq();
+    internal unsafe static void* SB7zArchiveContentEntryPtr_DeletingDestruct(SB7zArchiveContentEntryPtr* c, uint v) {
+        MemoryBarrier();
 
-        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)zr((uint*)c, 0);
+        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)InterlockedExchange((uint*)c, 0);
 
-        zq();
+        MemoryBarrier();
 
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
 
         if ((v & 1) != 0) {
@@ -867,22 +870,22 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Same ordering as rr, for a content-entry slot.
+    /// Same ordering as SB7zReaderContentPtr_Assign, for a content-entry slot.
     /// </summary>
-    internal unsafe static bq* sh(bq* c, bq* other) {
+    internal unsafe static SB7zArchiveContentEntryPtr* SB7zArchiveContentEntryPtr_Assign(SB7zArchiveContentEntryPtr* c, SB7zArchiveContentEntryPtr* other) {
         SBTools.SB7zArchiveContentEntry* p = (SBTools.SB7zArchiveContentEntry*)*(int*)other;
         if (p != null) {
-            zp((int*)(((nint)p) + 4));
+            InterlockedIncrement((int*)(((nint)p) + 4));
         }
 
-        zq();
+        MemoryBarrier();
 
-        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)zr((uint*)c, (uint)p);
+        SBTools.SB7zArchiveContentEntry* prev = (SBTools.SB7zArchiveContentEntry*)InterlockedExchange((uint*)c, (uint)p);
 
-        zq();
+        MemoryBarrier();
 
         if (prev != null) {
-            qs((SBRefCounter*)prev);
+            SBRefCounter_Release((SBRefCounter*)prev);
         }
 
         return c;
@@ -891,15 +894,15 @@ internal partial class Module1 {
     /// <summary>
     /// Zeroes the first two 16-bit fields. A zero type field is the empty PROPVARIANT type.
     /// </summary>
-    internal unsafe static NWindows.NCOM.CPropVariant* so(NWindows.NCOM.CPropVariant* c) {
+    internal unsafe static NWindows.NCOM.CPropVariant* CPropVariant_Construct(NWindows.NCOM.CPropVariant* c) {
         *(short*)c = 0;
         *(ushort*)(((nint)c) + 2) = 0;
 
         return c;
     }
 
-    internal unsafe static void sp(NWindows.NCOM.CPropVariant* c) {
-        aau(c);
+    internal unsafe static void CPropVariant_Destruct(NWindows.NCOM.CPropVariant* c) {
+        CPropVariant_Clear(c);
     }
 
     /// <summary>
@@ -907,16 +910,16 @@ internal partial class Module1 {
     /// the open fails.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool sr(COutFileStream* c, ushort* fileName, uint creationDisposition) {
+    internal unsafe static bool COutFileStream_Open(COutFileStream* c, ushort* fileName, uint creationDisposition) {
         *(long*)(((nint)c) + 16) = 0L;
 
-        return aay((NWindows.NFile.NIO.COutFile*)(((nint)c) + 8), fileName, creationDisposition);
+        return COutFile_Open((NWindows.NFile.NIO.COutFile*)(((nint)c) + 8), fileName, creationDisposition);
     }
 
     /// <summary>
     /// Raises the count at +4 (not +8) and returns the new value.
     /// </summary>
-    internal unsafe static uint st(COutFileStream* c) {
+    internal unsafe static uint COutFileStream_AddRef(COutFileStream* c) {
         *(int*)(((nint)c) + 4) = *(int*)(((nint)c) + 4) + 1;
 
         return (uint)*(int*)(((nint)c) + 4);
@@ -925,17 +928,17 @@ internal partial class Module1 {
     /// <summary>
     /// Raises the count at +8 and returns the new value.
     /// </summary>
-    internal unsafe static uint sx(SBTools.SB7zReaderExtractDiskCallback* c) {
+    internal unsafe static uint SB7zReaderExtractDiskCallback_AddRef(SBTools.SB7zReaderExtractDiskCallback* c) {
         *(int*)(((nint)c) + 8) = *(int*)(((nint)c) + 8) + 1;
 
         return (uint)*(int*)(((nint)c) + 8);
     }
 
     /// <summary>
-    /// Drops the count at +8. At zero, td runs and then c is deleted. The count is read into u
-    /// before that, so nothing is read from c after delete.
+    /// Drops the count at +8. At zero, SB7zReaderExtractDiskCallback_Destruct runs and then c is
+    /// deleted. The count is read into u before that, so nothing is read from c after delete.
     /// </summary>
-    internal unsafe static uint sy(SBTools.SB7zReaderExtractDiskCallback* c) {
+    internal unsafe static uint SB7zReaderExtractDiskCallback_Release(SBTools.SB7zReaderExtractDiskCallback* c) {
         *(int*)(((nint)c) + 8) = *(int*)(((nint)c) + 8) + -1;
 
         uint u = (uint)*(int*)(((nint)c) + 8);
@@ -944,17 +947,17 @@ internal partial class Module1 {
             return u;
         }
 
-        td(c);
+        SB7zReaderExtractDiskCallback_Destruct(c);
         delete(c);
 
         return 0;
     }
 
     /// <summary>
-    /// Passes the fixed property id 6 to sz and returns its result unchanged.
+    /// Passes the fixed property id 6 to IsArchiveItemProp and returns its result unchanged.
     /// </summary>
-    internal unsafe static int ta(IInArchive* archive, uint index, bool* result) {
-        int p = sz(archive, index, 6, result);
+    internal unsafe static int IsArchiveItemFolder(IInArchive* archive, uint index, bool* result) {
+        int p = IsArchiveItemProp(archive, index, 6, result);
 
         return p;
     }
@@ -966,33 +969,34 @@ internal partial class Module1 {
     /// <summary>
     /// Returns 0; the total size passed in is not stored.
     /// </summary>
-    internal unsafe static int tf(SBTools.SB7zReaderExtractDiskCallback* c, ulong _uqSize) {
+    internal unsafe static int SB7zReaderExtractDiskCallback_SetTotal(SBTools.SB7zReaderExtractDiskCallback* c, ulong _uqSize) {
         return 0;
     }
 
     /// <summary>
     /// Returns 0; the progress value is not read.
     /// </summary>
-    internal unsafe static int tg(SBTools.SB7zReaderExtractDiskCallback* c, ulong* _puqCompleteValue) {
+    internal unsafe static int SB7zReaderExtractDiskCallback_SetCompleted(SBTools.SB7zReaderExtractDiskCallback* c, ulong* _puqCompleteValue) {
         return 0;
     }
 
     /// <summary>
-    /// Prepares the string at +40 and hands it to qv with 3. tj releases the same buffer.
+    /// Prepares the string at +40 and hands it to UString_SetCapacity with 3. CFileInfo_Destruct
+    /// releases the same buffer.
     /// </summary>
-    internal unsafe static NWindows.NFile.NFind.CFileInfo* ti(NWindows.NFile.NFind.CFileInfo* c) {
-        x* p = (x*)(((nint)c) + 40);
+    internal unsafe static NWindows.NFile.NFind.CFileInfo* CFileInfo_Construct(NWindows.NFile.NFind.CFileInfo* c) {
+        UString* p = (UString*)(((nint)c) + 40);
         
         *(int*)p = 0;
         *(int*)(((nint)p) + 4) = 0;
         *(int*)(((nint)p) + 8) = 0;
         
-        qv(p, 3);
+        UString_SetCapacity(p, 3);
 
         return c;
     }
 
-    internal unsafe static void tj(NWindows.NFile.NFind.CFileInfo* c) {
+    internal unsafe static void CFileInfo_Destruct(NWindows.NFile.NFind.CFileInfo* c) {
         zw((void*)*(int*)(((nint)c) + 40));
     }
 
@@ -1000,7 +1004,7 @@ internal partial class Module1 {
     /// The flag at +108 ends as 1 only for mode 0. It is cleared first, so a previous item's value
     /// never carries over.
     /// </summary>
-    internal unsafe static int tl(SBTools.SB7zReaderExtractDiskCallback* c, int _lAskExtractMode) {
+    internal unsafe static int SB7zReaderExtractDiskCallback_PrepareOperation(SBTools.SB7zReaderExtractDiskCallback* c, int _lAskExtractMode) {
         ((sbyte*)c)[108] = 0;
 
         if (_lAskExtractMode == 0) {
@@ -1014,7 +1018,7 @@ internal partial class Module1 {
     /// Builds c from a zero-terminated wide string. The length is counted first, then the
     /// characters and the terminator are copied.
     /// </summary>
-    internal unsafe static x* qu(x* c, ushort* chars) {
+    internal unsafe static UString* UString_Construct(UString* c, ushort* chars) {
         *(int*)c = 0;
         *(int*)(((nint)c) + 4) = 0;
         *(int*)(((nint)c) + 8) = 0;
@@ -1029,7 +1033,7 @@ internal partial class Module1 {
             } while (chars[i] != 0);
         }
 
-        qv(c, i);
+        UString_SetCapacity(c, i);
 
         ushort* p = (ushort*)chars;
         ushort* d = (ushort*)*(int*)c;
@@ -1051,11 +1055,11 @@ internal partial class Module1 {
         return c;
     }
 
-    internal unsafe static void to(x* c) {
+    internal unsafe static void UString_Destruct(UString* c) {
         zw((void*)*(int*)c);
     }
 
-    internal unsafe static ushort* tp(x* c) {
+    internal unsafe static ushort* UString_GetChars(UString* c) {
         return (ushort*)*(int*)c;
     }
 
@@ -1063,7 +1067,7 @@ internal partial class Module1 {
     /// Returns the index of the last unit equal to v, or -1 when the string is empty or has no such
     /// unit.
     /// </summary>
-    internal unsafe static int ts(x* c, ushort v) {
+    internal unsafe static int UString_ReverseFind(UString* c, ushort v) {
         int size = *(int*)(((nint)c) + 4);
         if (size == 0) {
             return -1;
@@ -1111,9 +1115,9 @@ internal partial class Module1 {
 
     /// <summary>
     /// Makes room for n more units. Example: sz = 100 and length 90 give diff = 9; n = 20 then
-    /// gives a step of 50 (half of sz), and qv gets 150.
+    /// gives a step of 50 (half of sz), and UString_SetCapacity gets 150.
     /// </summary>
-    internal unsafe static void uc(x* c, int n) {
+    internal unsafe static void UString_GrowLength(UString* c, int n) {
         int sz = *(int*)(((nint)c) + 8);
         int diff = sz - *(int*)(((nint)c) + 4) - 1;
 
@@ -1136,25 +1140,26 @@ internal partial class Module1 {
             int r = x;
 
             // If the step is still too small, it is raised to the shortfall. Example: sz = 8,
-            // length 7, diff = 0, n = 10 gives r = 10 and qv gets 18.
+            // length 7, diff = 0, n = 10 gives r = 10 and UString_SetCapacity gets 18.
             if (r + diff < n) {
                 r = n - diff;
             }
 
-            qv(c, sz + r);
+            UString_SetCapacity(c, sz + r);
         }
     }
 
-    internal unsafe static uint uh(SBTools.SB7zReaderOpenCallback* c) {
+    internal unsafe static uint SB7zReaderOpenCallback_AddRef(SBTools.SB7zReaderOpenCallback* c) {
         *(int*)(((nint)c) + 8) = *(int*)(((nint)c) + 8) + 1;
 
         return (uint)*(int*)(((nint)c) + 8);
     }
 
     /// <summary>
-    /// Same count rule as sy, but with no teardown step before delete.
+    /// Same count rule as SB7zReaderExtractDiskCallback_Release, but with no teardown step before
+    /// delete.
     /// </summary>
-    internal unsafe static uint ui(SBTools.SB7zReaderOpenCallback* c) {
+    internal unsafe static uint SB7zReaderOpenCallback_Release(SBTools.SB7zReaderOpenCallback* c) {
         *(int*)(((nint)c) + 8) = *(int*)(((nint)c) + 8) + -1;
 
         uint r = (uint)*(int*)(((nint)c) + 8);
@@ -1171,45 +1176,46 @@ internal partial class Module1 {
     /// <summary>
     /// Returns 0 without reading files or bytes.
     /// </summary>
-    internal unsafe static int uk(SBTools.SB7zReaderOpenCallback* c, ulong* files, ulong* bytes) {
+    internal unsafe static int SB7zReaderOpenCallback_SetTotal(SBTools.SB7zReaderOpenCallback* c, ulong* files, ulong* bytes) {
         return 0;
     }
 
-    internal unsafe static int ul(SBTools.SB7zReaderOpenCallback* c, ulong* files, ulong* bytes) {
+    internal unsafe static int SB7zReaderOpenCallback_SetCompleted(SBTools.SB7zReaderOpenCallback* c, ulong* files, ulong* bytes) {
         return 0;
     }
 
     /// <summary>
     /// Always returns the same negative code; password is never written.
     /// </summary>
-    internal unsafe static int um(SBTools.SB7zReaderOpenCallback* c, ushort** password) {
+    internal unsafe static int SB7zReaderOpenCallback_CryptoGetTextPassword(SBTools.SB7zReaderOpenCallback* c, ushort** password) {
         return -2147467260;
     }
 
-    internal unsafe static uint ut(CInFileStream* c) {
+    internal unsafe static uint CInFileStream_AddRef(CInFileStream* c) {
         *(int*)(((nint)c) + 8) = *(int*)(((nint)c) + 8) + 1;
 
         return (uint)*(int*)(((nint)c) + 8);
     }
 
-    internal unsafe static SBTools.SB7zReaderThreadData* vb(SBTools.SB7zReaderThread* c) {
+    internal unsafe static SBTools.SB7zReaderThreadData* SB7zReaderThread_GetThreadData(SBTools.SB7zReaderThread* c) {
         return (SBTools.SB7zReaderThreadData*)*(int*)(((nint)c) + 12);
     }
 
-    internal unsafe static SBTools.SB7zWriterThreadData* vp(SBTools.SB7zWriterThread* c) {
+    internal unsafe static SBTools.SB7zWriterThreadData* SB7zWriterThread_GetThreadData(SBTools.SB7zWriterThread* c) {
         return (SBTools.SB7zWriterThreadData*)*(int*)(((nint)c) + 8);
     }
 
-    internal unsafe static uint vw(SBTools.SB7zWriterUpdateCallback* c) {
+    internal unsafe static uint SB7zWriterUpdateCallback_AddRef(SBTools.SB7zWriterUpdateCallback* c) {
         *(int*)(((nint)c) + 8) = *(int*)(((nint)c) + 8) + 1;
 
         return (uint)*(int*)(((nint)c) + 8);
     }
 
     /// <summary>
-    /// Same count rule as sy. wb runs before delete while c is still valid.
+    /// Same count rule as SB7zReaderExtractDiskCallback_Release. SB7zWriterUpdateCallback_Destruct
+    /// runs before delete while c is still valid.
     /// </summary>
-    internal unsafe static uint vx(SBTools.SB7zWriterUpdateCallback* c) {
+    internal unsafe static uint SB7zWriterUpdateCallback_Release(SBTools.SB7zWriterUpdateCallback* c) {
         *(int*)(((nint)c) + 8) = *(int*)(((nint)c) + 8) + -1;
 
         uint r = (uint)*(int*)(((nint)c) + 8);
@@ -1218,7 +1224,7 @@ internal partial class Module1 {
             return r;
         }
 
-        wb(c);
+        SB7zWriterUpdateCallback_Destruct(c);
         delete(c);
 
         return 0;
@@ -1237,7 +1243,7 @@ internal partial class Module1 {
     /// at +28. The two vectors at +84 and +104 are passed to abm, so a reused object starts from a
     /// clean state.
     /// </summary>
-    internal unsafe static void wc(SBTools.SB7zWriterUpdateCallback* c, eastl.bp* _aContent, SBTools.SBArchiveProgressCallback* _pCallback) {
+    internal unsafe static void SB7zWriterUpdateCallback_Init(SBTools.SB7zWriterUpdateCallback* c, eastl.bp* _aContent, SBTools.SBArchiveProgressCallback* _pCallback) {
         abh((eastl.bp*)(((nint)c) + 12), (eastl.bp*)_aContent);
 
         *(sbyte*)(((nint)c) + 124) = 0;
@@ -1251,18 +1257,18 @@ internal partial class Module1 {
     /// <summary>
     /// Returns 0; the size passed in is not stored.
     /// </summary>
-    internal unsafe static int wd(SBTools.SB7zWriterUpdateCallback* c, ulong size) {
+    internal unsafe static int SB7zWriterUpdateCallback_SetTotal(SBTools.SB7zWriterUpdateCallback* c, ulong size) {
         return 0;
     }
 
-    internal unsafe static int we(SBTools.SB7zWriterUpdateCallback* c, ulong* completeValue) {
+    internal unsafe static int SB7zWriterUpdateCallback_SetCompleted(SBTools.SB7zWriterUpdateCallback* c, ulong* completeValue) {
         return 0;
     }
 
     /// <summary>
     /// Returns a fixed negative code; enumerator is never written.
     /// </summary>
-    internal unsafe static int wf(SBTools.SB7zWriterUpdateCallback* c, IEnumSTATPROPSTG** enumerator) {
+    internal unsafe static int SB7zWriterUpdateCallback_EnumProperties(SBTools.SB7zWriterUpdateCallback* c, IEnumSTATPROPSTG** enumerator) {
         return -2147467263;
     }
 
@@ -1270,7 +1276,7 @@ internal partial class Module1 {
     /// Every item is reported as new data with new properties. An index of -1 means nothing is
     /// taken from an existing archive. Each out-pointer is optional, and null ones are skipped.
     /// </summary>
-    internal unsafe static int wg(SBTools.SB7zWriterUpdateCallback* c, uint index, int* newData, int* newProperties, uint* indexInArchive) {
+    internal unsafe static int SB7zWriterUpdateCallback_GetUpdateItemInfo(SBTools.SB7zWriterUpdateCallback* c, uint index, int* newData, int* newProperties, uint* indexInArchive) {
         if (newData != null) {
             *newData = 1;
         }
@@ -1289,7 +1295,7 @@ internal partial class Module1 {
     /// <summary>
     /// Sets the flag at +124 to 1 whatever operationResult holds.
     /// </summary>
-    internal unsafe static int wj(SBTools.SB7zWriterUpdateCallback* c, int operationResult) {
+    internal unsafe static int SB7zWriterUpdateCallback_SetOperationResult(SBTools.SB7zWriterUpdateCallback* c, int operationResult) {
         *(sbyte*)(((nint)c) + 124) = 1;
 
         return 0;
@@ -1303,7 +1309,7 @@ internal partial class Module1 {
     /// Frees the handle and zeroes the slot, so a second call never frees the same handle again.
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static void xg(dh* c) {
+    internal unsafe static void GCRoot_Destruct(GCRoot* c) {
         System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)new System.IntPtr(*(int*)c);
         gCHandle.Free();
         *(int*)c = 0;
@@ -1382,8 +1388,8 @@ internal partial class Module1 {
     /// <summary>
     /// The message is set before xn runs, so a failure inside xn is reported with this text.
     /// </summary>
-    internal unsafe static void xw(b.LanguageSupport* c) {
-        ym((dk*)c, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+    internal unsafe static void LanguageSupport_InitializeDefaultAppDomain(b.LanguageSupport* c) {
+        GCRootString_Assign((GCRootString*)c, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         xn();
     }
 
@@ -1391,9 +1397,9 @@ internal partial class Module1 {
     /// The message is set before registration, so a failure to register is reported with this text.
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static void ya(b.LanguageSupport* c) {
-        ym((dk*)c, "The C++ module failed to load during registration for the unload events.\n");
-        abw(new System.EventHandler(yf));
+    internal unsafe static void LanguageSupport_InitializeUninitializer(b.LanguageSupport* c) {
+        GCRootString_Assign((GCRootString*)c, "The C++ module failed to load during registration for the unload events.\n");
+        abw(new System.EventHandler(LanguageSupport_DomainUnload));
     }
 
     internal static void yc() {
@@ -1421,13 +1427,13 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Handler for the unload events registered in ya. It runs only when pq is non-zero.
-    /// Interlocked.Exchange on pg makes pg a one-shot latch, so only the first caller goes on,
-    /// however many events arrive. xp resets the latch.
+    /// Handler for the unload events registered in LanguageSupport_InitializeUninitializer. It runs
+    /// only when pq is non-zero. Interlocked.Exchange on pg makes pg a one-shot latch, so only the
+    /// first caller goes on, however many events arrive. xp resets the latch.
     /// </summary>
     [System.Runtime.ConstrainedExecution.PrePrepareMethod]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-    internal static void yf(object source, EventArgs arguments) {
+    internal static void LanguageSupport_DomainUnload(object source, EventArgs arguments) {
         if (pq != 0 && System.Threading.Interlocked.Exchange(ref pg, 1) == 0) {
             // The result of the decrement is taken before _app_exit_callback runs, so ye is called
             // only by the caller whose decrement brought qb to zero.
@@ -1443,7 +1449,7 @@ internal partial class Module1 {
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-    internal unsafe static void yg(b.LanguageSupport* c, Exception innerException) {
+    internal unsafe static void LanguageSupport_Cleanup(b.LanguageSupport* c, Exception innerException) {
         // Undoes one increment of qb and runs the exit callbacks. ye runs only when this decrement
         // reaches zero.
         try {
@@ -1469,12 +1475,12 @@ internal partial class Module1 {
     /// </summary>
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static void yh(b.LanguageSupport* c) {
+    internal unsafe static void LanguageSupport_Initialize(b.LanguageSupport* c) {
         bool flag = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            ym((dk*)c, "The C++ module failed to load.\n");
+            GCRootString_Assign((GCRootString*)c, "The C++ module failed to load.\n");
             // The increment is done in the finally of a constrained region, so qb is raised and
             // flag is set together; an asynchronous abort cannot land between them.
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
@@ -1489,39 +1495,39 @@ internal partial class Module1 {
 
             return;
         } catch (Exception ex) {
-            // flag tells whether qb was raised. Only then does yg undo it, so the count never
-            // drops below what this call added.
+            // flag tells whether qb was raised. Only then does LanguageSupport_Cleanup undo it, so
+            // the count never drops below what this call added.
             if (flag) {
-                yg(c, ex);
+                LanguageSupport_Cleanup(c, ex);
             }
 
-            abt(yn((dk*)c), ex);
+            abt(GCRootString_GetTarget((GCRootString*)c), ex);
         } catch {
             if (flag) {
-                yg(c, null);
+                LanguageSupport_Cleanup(c, null);
             }
 
-            abt(yn((dk*)c), null);
+            abt(GCRootString_GetTarget((GCRootString*)c), null);
         }
     }
 
-    internal unsafe static b.LanguageSupport* yi(b.LanguageSupport* c) {
-        yk((dk*)c);
+    internal unsafe static b.LanguageSupport* LanguageSupport_Construct(b.LanguageSupport* c) {
+        GCRootString_Construct((GCRootString*)c);
 
         return c;
     }
 
-    internal unsafe static void yj(b.LanguageSupport* c) {
-        yl((dk*)c);
+    internal unsafe static void LanguageSupport_Destruct(b.LanguageSupport* c) {
+        GCRootString_Destruct((GCRootString*)c);
     }
 
     /// <summary>
-    /// Allocates a handle with a null target. ym sets the target later, yn reads it, and yl frees
-    /// it.
+    /// Allocates a handle with a null target. GCRootString_Assign sets the target later,
+    /// GCRootString_GetTarget reads it, and GCRootString_Destruct frees it.
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static dk* yk(dk* c) {
-        System.IntPtr intPtr = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
+    internal unsafe static GCRootString* GCRootString_Construct(GCRootString* c) {
+        System.IntPtr intPtr = (nint)System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)c = (int)intPtr.ToPointer();
 
         return c;
@@ -1531,21 +1537,21 @@ internal partial class Module1 {
     /// Zeroing after Free means a repeat call never frees the same handle again.
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static void yl(dk* c) {
+    internal unsafe static void GCRootString_Destruct(GCRootString* c) {
         System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)new System.IntPtr(*(int*)c);
         gCHandle.Free();
         *(int*)c = 0;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static dk* ym(dk* c, string t) {
+    internal unsafe static GCRootString* GCRootString_Assign(GCRootString* c, string t) {
         System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)new System.IntPtr(*(int*)c);
         gCHandle.Target = t;
 
         return c;
     }
 
-    internal unsafe static string yn(dk* c) {
+    internal unsafe static string GCRootString_GetTarget(GCRootString* c) {
         System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)new System.IntPtr(*(int*)c);
         return (string)gCHandle.Target;
     }
@@ -1557,7 +1563,7 @@ internal partial class Module1 {
     internal unsafe static System.ValueType yp() {
         if (ql != null) {
             System.IntPtr p = (nint)ql;
-            return (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(p);
+            return System.Runtime.InteropServices.GCHandle.FromIntPtr(p);
         }
         return null;
     }
@@ -1612,16 +1618,14 @@ internal partial class Module1 {
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
     internal unsafe static int _initatexit_m() {
-        bool flag = true;
-
         int result = 0;
-        if (yv() == flag) {
+        if (yv()) {
             System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
 
             // The list start is kept encoded; it must be decoded before use.
-            qj = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
-            qk = qj;
-            qi = (uint)32;
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32;
             result = 1;
         }
 
@@ -1634,9 +1638,7 @@ internal partial class Module1 {
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
     internal unsafe static int _initatexit_app_domain() {
-        bool flag = true;
-
-        if (yv() == flag) {
+        if (yv()) {
             System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(128);
             __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;

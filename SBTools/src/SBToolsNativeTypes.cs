@@ -70,8 +70,9 @@ namespace SBTools
 }
 
 /// <summary>
-/// Slots that hold one counted SBTools object each.
+/// The counted base of SBTools' native objects; the count is at +4. The Ptr slots below each
+/// hold one such object.
 /// </summary>
 internal struct SBRefCounter { }
-internal struct z { }
-internal struct bq { }
+internal struct SB7zReaderContentPtr { }
+internal struct SB7zArchiveContentEntryPtr { }
