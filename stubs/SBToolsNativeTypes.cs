@@ -11,13 +11,13 @@
 namespace eastl
 {
     internal struct allocator { }
-    internal struct aa { }
-    internal struct bp { }
+    internal struct SB7zReaderContentPtrVector { }
+    internal struct SB7zArchiveContentEntryPtrVector { }
     internal struct cf { }
     internal struct ci { }
     internal struct j { }
-    internal struct u { }
-    internal struct v { }
+    internal struct @string { }
+    internal struct wstring { }
     internal struct w { }
 }
 
@@ -80,7 +80,7 @@ internal struct GCRootString { }
 
 internal enum __enative_startup_state { }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal struct LanguageSupport { }
 

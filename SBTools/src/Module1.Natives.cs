@@ -56,7 +56,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.WRESULT SB7zReaderThreadData_Open(SBTools.SB7zReaderThreadData* p0, eastl.u* p1, SBTools.e7zFileStreamType p2);
+    public extern static unsafe SBTools.WRESULT SB7zReaderThreadData_Open(SBTools.SB7zReaderThreadData* p0, eastl.@string* p1, SBTools.e7zFileStreamType p2);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -72,7 +72,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SBTools.WRESULT SB7zWriterThreadData_Init(SBTools.SB7zWriterThreadData* p0, eastl.bp* p1, eastl.u* p2, SBTools.SBArchiveProgressCallback* p3, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p4);
+    public extern static unsafe SBTools.WRESULT SB7zWriterThreadData_Init(SBTools.SB7zWriterThreadData* p0, eastl.SB7zArchiveContentEntryPtrVector* p1, eastl.@string* p2, SBTools.SBArchiveProgressCallback* p3, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p4);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -98,7 +98,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void yb(b.LanguageSupport* p0);
+    public extern static unsafe void yb(CrtImplementationDetails.LanguageSupport* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]

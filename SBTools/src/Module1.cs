@@ -8,17 +8,17 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static int pg;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State pj;
+    internal static CrtImplementationDetails.Progress.State pj;
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static bool pl;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State po;
+    internal static CrtImplementationDetails.Progress.State po;
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static int pq;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State pt;
+    internal static CrtImplementationDetails.Progress.State pt;
     [System.Runtime.CompilerServices.FixedAddressValueType]
-    internal static b.Progress.State pw;
+    internal static CrtImplementationDetails.Progress.State pw;
     [System.Runtime.CompilerServices.FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
     /// <summary>
@@ -43,11 +43,11 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe sbyte* za(eastl.u* p0);
+    public extern static unsafe sbyte* za(eastl.@string* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe ushort* zb(eastl.v* p0);
+    public extern static unsafe ushort* zb(eastl.wstring* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -59,35 +59,35 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.u* zf(eastl.u* p0, sbyte* p1, eastl.allocator* p2);
+    public extern static unsafe eastl.@string* zf(eastl.@string* p0, sbyte* p1, eastl.allocator* p2);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void zg(eastl.u* p0);
+    public extern static unsafe void zg(eastl.@string* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.v* zh(eastl.v* p0, ushort* p1, eastl.allocator* p2);
+    public extern static unsafe eastl.wstring* zh(eastl.wstring* p0, ushort* p1, eastl.allocator* p2);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void zi(eastl.v* p0);
+    public extern static unsafe void zi(eastl.wstring* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.aa* zj(eastl.aa* p0);
+    public extern static unsafe eastl.SB7zReaderContentPtrVector* zj(eastl.SB7zReaderContentPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void zk(eastl.aa* p0);
+    public extern static unsafe void zk(eastl.SB7zReaderContentPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe uint zl(eastl.aa* p0);
+    public extern static unsafe uint zl(eastl.SB7zReaderContentPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SB7zReaderContentPtr* zm(eastl.aa* p0, uint p1);
+    public extern static unsafe SB7zReaderContentPtr* zm(eastl.SB7zReaderContentPtrVector* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -123,11 +123,11 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.v* zu(eastl.v* p0, sbyte* p1);
+    public extern static unsafe eastl.wstring* zu(eastl.wstring* p0, sbyte* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.u* zv(eastl.u* p0, ushort* p1);
+    public extern static unsafe eastl.@string* zv(eastl.@string* p0, ushort* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -136,7 +136,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void zw(void* p0);
+    public extern static unsafe void free(void* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -144,19 +144,19 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void zy(eastl.aa* p0, uint p1);
+    public extern static unsafe void zy(eastl.SB7zReaderContentPtrVector* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void zz(eastl.aa* p0, SB7zReaderContentPtr* p1);
+    public extern static unsafe void zz(eastl.SB7zReaderContentPtrVector* p0, SB7zReaderContentPtr* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.u* zf(eastl.u* p0, eastl.u* p1);
+    public extern static unsafe eastl.@string* zf(eastl.@string* p0, eastl.@string* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.u* aaa(eastl.u* p0, eastl.u* p1);
+    public extern static unsafe eastl.@string* string_Assign(eastl.@string* p0, eastl.@string* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Runtime.InteropServices.DllImport("kernel32.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
@@ -165,11 +165,11 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.v* zh(eastl.v* p0);
+    public extern static unsafe eastl.wstring* zh(eastl.wstring* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.v* aab(eastl.v* p0, eastl.v* p1);
+    public extern static unsafe eastl.wstring* aab(eastl.wstring* p0, eastl.wstring* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Runtime.InteropServices.DllImport("kernel32.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, SetLastError = true)]
@@ -183,39 +183,39 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.bp* aac(eastl.bp* p0);
+    public extern static unsafe eastl.SB7zArchiveContentEntryPtrVector* aac(eastl.SB7zArchiveContentEntryPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void aad(eastl.bp* p0);
+    public extern static unsafe void aad(eastl.SB7zArchiveContentEntryPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SB7zArchiveContentEntryPtr* aae(eastl.bp* p0);
+    public extern static unsafe SB7zArchiveContentEntryPtr* SB7zArchiveContentEntryPtrVector_ConstBegin(eastl.SB7zArchiveContentEntryPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SB7zArchiveContentEntryPtr* acc(eastl.bp* p0);
+    public extern static unsafe SB7zArchiveContentEntryPtr* SB7zArchiveContentEntryPtrVector_End(eastl.SB7zArchiveContentEntryPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SB7zArchiveContentEntryPtr* aaf(eastl.bp* p0);
+    public extern static unsafe SB7zArchiveContentEntryPtr* SB7zArchiveContentEntryPtrVector_ConstEnd(eastl.SB7zArchiveContentEntryPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe uint aag(eastl.bp* p0);
+    public extern static unsafe uint SB7zArchiveContentEntryPtrVector_Size(eastl.SB7zArchiveContentEntryPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void aah(eastl.bp* p0, uint p1);
+    public extern static unsafe void SB7zArchiveContentEntryPtrVector_Reserve(eastl.SB7zArchiveContentEntryPtrVector* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void aai(eastl.bp* p0, SB7zArchiveContentEntryPtr* p1);
+    public extern static unsafe void aai(eastl.SB7zArchiveContentEntryPtrVector* p0, SB7zArchiveContentEntryPtr* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void aaj(eastl.bp* p0, SB7zArchiveContentEntryPtr* p1, SB7zArchiveContentEntryPtr* p2, SB7zArchiveContentEntryPtr* p3);
+    public extern static unsafe void SB7zArchiveContentEntryPtrVector_Insert(eastl.SB7zArchiveContentEntryPtrVector* p0, SB7zArchiveContentEntryPtr* p1, SB7zArchiveContentEntryPtr* p2, SB7zArchiveContentEntryPtr* p3);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -252,7 +252,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.v* aas(eastl.v* p0, eastl.v* p1, eastl.v* p2);
+    public extern static unsafe eastl.wstring* aas(eastl.wstring* p0, eastl.wstring* p1, eastl.wstring* p2);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -315,11 +315,11 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void abe(eastl.aa* p0);
+    public extern static unsafe void abe(eastl.SB7zReaderContentPtrVector* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.u* zf(eastl.u* p0);
+    public extern static unsafe eastl.@string* zf(eastl.@string* p0);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -332,7 +332,7 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.v* zu(eastl.v* p0, eastl.u* p1);
+    public extern static unsafe eastl.wstring* zu(eastl.wstring* p0, eastl.@string* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -341,11 +341,11 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.bp* abh(eastl.bp* p0, eastl.bp* p1);
+    public extern static unsafe eastl.SB7zArchiveContentEntryPtrVector* SB7zArchiveContentEntryPtrVector_Assign(eastl.SB7zArchiveContentEntryPtrVector* p0, eastl.SB7zArchiveContentEntryPtrVector* p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe SB7zArchiveContentEntryPtr* abi(eastl.bp* p0, uint p1);
+    public extern static unsafe SB7zArchiveContentEntryPtr* abi(eastl.SB7zArchiveContentEntryPtrVector* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -398,19 +398,19 @@ internal partial class Module1 {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.u* abp(eastl.u* p0, sbyte p1);
+    public extern static unsafe eastl.@string* abp(eastl.@string* p0, sbyte p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void abq(eastl.u* p0, uint p1);
+    public extern static unsafe void abq(eastl.@string* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe void abr(eastl.v* p0, uint p1);
+    public extern static unsafe void abr(eastl.wstring* p0, uint p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    public extern static unsafe eastl.v* abs(eastl.v* p0, ushort p1);
+    public extern static unsafe eastl.wstring* abs(eastl.wstring* p0, ushort p1);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
@@ -565,7 +565,7 @@ internal partial class Module1 {
     /// Opens a new archive source. Any thread data at +12 is torn down first, and the field is
     /// zeroed before the new allocation, so a throw cannot leave it pointing at freed memory.
     /// </summary>
-    internal unsafe static SBTools.WRESULT SB7zArchiveReaderManagedImpl_Open(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.u* _strFilename, SBTools.e7zFileStreamType _fileType) {
+    internal unsafe static SBTools.WRESULT SB7zArchiveReaderManagedImpl_Open(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.@string* _strFilename, SBTools.e7zFileStreamType _fileType) {
         SBTools.SB7zReaderThreadData* pReaderThreadInfo = (SBTools.SB7zReaderThreadData*)*(int*)(((nint)c) + 12);
         if (pReaderThreadInfo != null) {
             SB7zReaderThreadData_Destruct(pReaderThreadInfo);
@@ -598,7 +598,7 @@ internal partial class Module1 {
         return rn(c);
     }
 
-    internal unsafe static SBTools.WRESULT rg(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.u* _strOutputPath) {
+    internal unsafe static SBTools.WRESULT rg(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.@string* _strOutputPath) {
         return ro(c, _strOutputPath);
     }
 
@@ -633,7 +633,7 @@ internal partial class Module1 {
     /// Same checks as rn, so it fails in the same way before an archive is open or while a thread
     /// is stored at +16.
     /// </summary>
-    internal unsafe static SBTools.WRESULT ro(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.u* _strOutputPath) {
+    internal unsafe static SBTools.WRESULT ro(SBTools.SB7zArchiveReaderManagedImpl* c, eastl.@string* _strOutputPath) {
         if (*(int*)(((nint)c) + 12) != 0 && *(sbyte*)(((nint)c) + 8) != 0) {
             if (*(int*)(((nint)c) + 16) == 0) {
                 SBTools.SB7zReaderThread* pNewThread = (SBTools.SB7zReaderThread*)@new(16);
@@ -649,7 +649,7 @@ internal partial class Module1 {
 
                 // The output path is copied into the thread data at +28 before RunThread starts,
                 // so the worker sees it from the first step.
-                aaa((eastl.u*)(((nint)(*(int*)(((nint)c) + 12))) + 28), _strOutputPath);
+                string_Assign((eastl.@string*)(((nint)(*(int*)(((nint)c) + 12))) + 28), _strOutputPath);
 
                 SBTools.WRESULT result = new SBTools.SB7zArchiveReaderManagedImpl.EventHelper(c).RunThread((SBTools.SB7zReaderThread*)*(int*)(((nint)c) + 16));
 
@@ -734,21 +734,21 @@ internal partial class Module1 {
     /// <summary>
     /// Appends the given entries after the current ones at +4.
     /// </summary>
-    internal unsafe static void SB7zArchiveWriterManagedImpl_AddEntries(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.bp* _aspEntries) {
+    internal unsafe static void SB7zArchiveWriterManagedImpl_AddEntries(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.SB7zArchiveContentEntryPtrVector* _aspEntries) {
         SBTools.SB7zArchiveWriterManagedImpl* p = (SBTools.SB7zArchiveWriterManagedImpl*)(((nint)c) + 4);
 
-        // aah gets the sum of both aag values plus 128. Example: 10 existing and 5 incoming
+        // The reserve is the sum of both sizes plus 128. Example: 10 existing and 5 incoming
         // entries give 143.
-        aah((eastl.bp*)p, aag(_aspEntries) + aag((eastl.bp*)p) + 128);
+        SB7zArchiveContentEntryPtrVector_Reserve((eastl.SB7zArchiveContentEntryPtrVector*)p, SB7zArchiveContentEntryPtrVector_Size(_aspEntries) + SB7zArchiveContentEntryPtrVector_Size((eastl.SB7zArchiveContentEntryPtrVector*)p) + 128);
 
-        aaj((eastl.bp*)p, acc((eastl.bp*)p), aae(_aspEntries), aaf(_aspEntries));
+        SB7zArchiveContentEntryPtrVector_Insert((eastl.SB7zArchiveContentEntryPtrVector*)p, SB7zArchiveContentEntryPtrVector_End((eastl.SB7zArchiveContentEntryPtrVector*)p), SB7zArchiveContentEntryPtrVector_ConstBegin(_aspEntries), SB7zArchiveContentEntryPtrVector_ConstEnd(_aspEntries));
     }
 
     /// <summary>
     /// Builds the archive synchronously. The writer data at +20 and the thread at +24 both end at
     /// zero on every return path shown below.
     /// </summary>
-    internal unsafe static SBTools.WRESULT SB7zArchiveWriterManagedImpl_SaveArchive(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.u* _strFilename, SBTools.SBArchiveProgressCallback* _pCallback, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _bOverwrite) {
+    internal unsafe static SBTools.WRESULT SB7zArchiveWriterManagedImpl_SaveArchive(SBTools.SB7zArchiveWriterManagedImpl* c, eastl.@string* _strFilename, SBTools.SBArchiveProgressCallback* _pCallback, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _bOverwrite) {
         SBTools.SB7zWriterThreadData* pWriterThreadInfo;
 
         SBTools.SB7zWriterThreadData* pNewWriterThreadInfo = (SBTools.SB7zWriterThreadData*)@new(24);
@@ -762,7 +762,7 @@ internal partial class Module1 {
 
         // SB7zWriterThreadData_Init gets the entry vector at +4. A non-zero result means the writer
         // data is torn down at once and no thread is created.
-        SBTools.WRESULT p = SB7zWriterThreadData_Init(pWriterThreadInfo, (eastl.bp*)(((nint)c) + 4), _strFilename, _pCallback, _bOverwrite);
+        SBTools.WRESULT p = SB7zWriterThreadData_Init(pWriterThreadInfo, (eastl.SB7zArchiveContentEntryPtrVector*)(((nint)c) + 4), _strFilename, _pCallback, _bOverwrite);
 
         if (p != 0) {
             pWriterThreadInfo = (SBTools.SB7zWriterThreadData*)*(int*)(((nint)c) + 20);
@@ -997,7 +997,7 @@ internal partial class Module1 {
     }
 
     internal unsafe static void CFileInfo_Destruct(NWindows.NFile.NFind.CFileInfo* c) {
-        zw((void*)*(int*)(((nint)c) + 40));
+        free((void*)*(int*)(((nint)c) + 40));
     }
 
     /// <summary>
@@ -1056,7 +1056,7 @@ internal partial class Module1 {
     }
 
     internal unsafe static void UString_Destruct(UString* c) {
-        zw((void*)*(int*)c);
+        free((void*)*(int*)c);
     }
 
     internal unsafe static ushort* UString_GetChars(UString* c) {
@@ -1243,8 +1243,8 @@ internal partial class Module1 {
     /// at +28. The two vectors at +84 and +104 are passed to abm, so a reused object starts from a
     /// clean state.
     /// </summary>
-    internal unsafe static void SB7zWriterUpdateCallback_Init(SBTools.SB7zWriterUpdateCallback* c, eastl.bp* _aContent, SBTools.SBArchiveProgressCallback* _pCallback) {
-        abh((eastl.bp*)(((nint)c) + 12), (eastl.bp*)_aContent);
+    internal unsafe static void SB7zWriterUpdateCallback_Init(SBTools.SB7zWriterUpdateCallback* c, eastl.SB7zArchiveContentEntryPtrVector* _aContent, SBTools.SBArchiveProgressCallback* _pCallback) {
+        SB7zArchiveContentEntryPtrVector_Assign((eastl.SB7zArchiveContentEntryPtrVector*)(((nint)c) + 12), (eastl.SB7zArchiveContentEntryPtrVector*)_aContent);
 
         *(sbyte*)(((nint)c) + 124) = 0;
 
@@ -1370,25 +1370,25 @@ internal partial class Module1 {
     }
 
     internal static void xr() {
-        pt = (b.Progress.State)0;
+        pt = (CrtImplementationDetails.Progress.State)0;
     }
 
     internal static void xs() {
-        po = (b.Progress.State)0;
+        po = (CrtImplementationDetails.Progress.State)0;
     }
 
     internal static void xt() {
-        pw = (b.Progress.State)0;
+        pw = (CrtImplementationDetails.Progress.State)0;
     }
 
     internal static void xu() {
-        pj = (b.Progress.State)0;
+        pj = (CrtImplementationDetails.Progress.State)0;
     }
 
     /// <summary>
     /// The message is set before xn runs, so a failure inside xn is reported with this text.
     /// </summary>
-    internal unsafe static void LanguageSupport_InitializeDefaultAppDomain(b.LanguageSupport* c) {
+    internal unsafe static void LanguageSupport_InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* c) {
         GCRootString_Assign((GCRootString*)c, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         xn();
     }
@@ -1397,7 +1397,7 @@ internal partial class Module1 {
     /// The message is set before registration, so a failure to register is reported with this text.
     /// </summary>
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static void LanguageSupport_InitializeUninitializer(b.LanguageSupport* c) {
+    internal unsafe static void LanguageSupport_InitializeUninitializer(CrtImplementationDetails.LanguageSupport* c) {
         GCRootString_Assign((GCRootString*)c, "The C++ module failed to load during registration for the unload events.\n");
         abw(new System.EventHandler(LanguageSupport_DomainUnload));
     }
@@ -1449,7 +1449,7 @@ internal partial class Module1 {
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-    internal unsafe static void LanguageSupport_Cleanup(b.LanguageSupport* c, Exception innerException) {
+    internal unsafe static void LanguageSupport_Cleanup(CrtImplementationDetails.LanguageSupport* c, Exception innerException) {
         // Undoes one increment of qb and runs the exit callbacks. ye runs only when this decrement
         // reaches zero.
         try {
@@ -1475,7 +1475,7 @@ internal partial class Module1 {
     /// </summary>
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static void LanguageSupport_Initialize(b.LanguageSupport* c) {
+    internal unsafe static void LanguageSupport_Initialize(CrtImplementationDetails.LanguageSupport* c) {
         bool flag = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
         try
@@ -1511,13 +1511,13 @@ internal partial class Module1 {
         }
     }
 
-    internal unsafe static b.LanguageSupport* LanguageSupport_Construct(b.LanguageSupport* c) {
+    internal unsafe static CrtImplementationDetails.LanguageSupport* LanguageSupport_Construct(CrtImplementationDetails.LanguageSupport* c) {
         GCRootString_Construct((GCRootString*)c);
 
         return c;
     }
 
-    internal unsafe static void LanguageSupport_Destruct(b.LanguageSupport* c) {
+    internal unsafe static void LanguageSupport_Destruct(CrtImplementationDetails.LanguageSupport* c) {
         GCRootString_Destruct((GCRootString*)c);
     }
 
@@ -1650,7 +1650,7 @@ internal partial class Module1 {
 
     [System.Diagnostics.DebuggerStepThrough]
     internal static System.ModuleHandle yx() {
-        return typeof(b.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     /// <summary>
